@@ -1,0 +1,150 @@
+// The start: registers the build list, loads the first level and runs frames of 1/30 s, reading one
+// command a line from standard input (see README).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static class Program
+{
+	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+	public static int Main(string[] args)
+	{
+		string platform = "WindowsPlayer", prefs = "prefs.txt";
+		int width = 320, height = 480, level = 0;
+		for (int i = 0; i + 1 < args.Length; i += 2)
+			switch (args[i])
+			{
+				case "--platform": platform = args[i + 1]; break;
+				case "--screen":
+					string[] wh = args[i + 1].Split('x');
+					width = int.Parse(wh[0]); height = int.Parse(wh[1]);
+					break;
+				case "--prefs": prefs = args[i + 1]; break;
+				case "--level": level = int.Parse(args[i + 1]); break;
+				default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+			}
+		Engine.Reset();
+		Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), platform, true);
+		Screen.SetResolution(width, height, false);
+		PlayerPrefs.Open(Path.GetFullPath(prefs));
+		Engine.SetBuildList(Scenes.BuildList());
+		Console.WriteLine("levels in the build list: " + Engine.LevelCount);
+		if (level < Engine.LevelCount)
+		{
+			Engine.LoadLevel(level);
+			Engine.Frame();
+		}
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) continue;
+			HashSet<string> before = Texts();
+			int before_level = Engine.LoadedLevel;
+			try
+			{
+				if (!Run(w)) break;
+			}
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+			{
+				Console.WriteLine("? " + line + " (" + e.Message + ")");
+			}
+			if (Engine.LoadedLevel != before_level) Console.WriteLine("level " + Engine.LoadedLevel);
+			HashSet<string> after = Texts();
+			foreach (string t in after) if (!before.Contains(t)) Console.WriteLine("+ " + t);
+			foreach (string t in before) if (!after.Contains(t)) Console.WriteLine("- " + t);
+		}
+		PlayerPrefs.Save();
+		return 0;
+	}
+
+	// The texts on screen: the last frame's GUI items and the active GUIText objects.
+	static HashSet<string> Texts()
+	{
+		HashSet<string> set = new HashSet<string>();
+		foreach (GuiItem item in Engine.GuiItems)
+			if (item.Text != "") set.Add(item.Kind + " \"" + item.Text + "\"" + (item.Enabled ? "" : " (disabled)"));
+		foreach (GUIText t in Object.FindObjectsOfType(typeof(GUIText)))
+			if (t.enabled && t.text != "") set.Add("GUIText " + t.name + " \"" + t.text + "\"");
+		return set;
+	}
+
+	static void Frames(int n) { for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame(); }
+	static int Seconds(string s) { return Mathf.Max(1, Mathf.RoundToInt(float.Parse(s, Inv) / Engine.FixedStep)); }
+	static KeyCode Key(string s) { return (KeyCode)Enum.Parse(typeof(KeyCode), s, true); }
+
+	// GUI pixels (y down) to the engine's mouse position (y up).
+	static void Mouse(float x, float y) { Input.SetMousePosition(new Vector3(x, Screen.height - y, 0)); }
+
+	static bool Run(string[] w)
+	{
+		switch (w[0])
+		{
+			case "quit": return false;
+			case "wait": Frames(Seconds(w[1])); break;
+			case "frames": Frames(int.Parse(w[1])); break;
+			case "show": Show(); break;
+			case "key":
+				Input.SetKey(Key(w[1]), true); Frames(1);
+				Input.SetKey(Key(w[1]), false); Frames(1);
+				break;
+			case "hold":
+				Input.SetKey(Key(w[1]), true); Frames(Seconds(w[2]));
+				Input.SetKey(Key(w[1]), false); Frames(1);
+				break;
+			case "mouse": Mouse(float.Parse(w[1], Inv), float.Parse(w[2], Inv)); Frames(1); break;
+			case "click": Click(w); break;
+			case "send":
+				object value = null;
+				if (w.Length > 3)
+				{
+					string v = string.Join(" ", w, 3, w.Length - 3);
+					value = float.TryParse(v, NumberStyles.Float, Inv, out float f) ? (object)f : v;
+				}
+				Engine.Send(w[1], w[2], value);
+				Frames(1);
+				break;
+			case "load": Application.LoadLevel(int.Parse(w[1])); Frames(1); break;
+			case "pref": Console.WriteLine(w[1] + " = " + Pref(w[1])); break;
+			default: Console.WriteLine("? " + string.Join(" ", w)); break;
+		}
+		return true;
+	}
+
+	static string Pref(string key)
+	{
+		if (!PlayerPrefs.HasKey(key)) return "(none)";
+		if (PlayerPrefs.GetInt(key, int.MinValue) != int.MinValue) return PlayerPrefs.GetInt(key).ToString();
+		if (!float.IsNaN(PlayerPrefs.GetFloat(key, float.NaN))) return PlayerPrefs.GetFloat(key).ToString(Inv);
+		return "\"" + PlayerPrefs.GetString(key) + "\"";
+	}
+
+	static void Click(string[] w)
+	{
+		float x, y;
+		if (w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, Inv, out x) && float.TryParse(w[2], NumberStyles.Float, Inv, out y)) { }
+		else
+		{
+			string text = string.Join(" ", w, 1, w.Length - 1);
+			GuiItem hit = Engine.GuiItems.FindLast(i => i.Text == text && i.Kind != "Texture");
+			if (hit == null) { Console.WriteLine("nothing named \"" + text + "\" on screen"); return; }
+			x = hit.Rect.x + hit.Rect.width / 2;
+			y = hit.Rect.y + hit.Rect.height / 2;
+		}
+		Mouse(x, y);
+		Input.SetKey(KeyCode.Mouse0, true); Frames(1);
+		Input.SetKey(KeyCode.Mouse0, false); Frames(1);
+	}
+
+	static void Show()
+	{
+		Console.WriteLine("level " + Engine.LoadedLevel + ", timeScale " + Time.timeScale.ToString(Inv) + ", time " + Time.time.ToString("0.00", Inv));
+		foreach (GuiItem item in Engine.GuiItems) Console.WriteLine("  " + item);
+		foreach (GUIText t in Object.FindObjectsOfType(typeof(GUIText)))
+			if (t.enabled && t.text != "") Console.WriteLine("  GUIText " + t.name + " \"" + t.text + "\"");
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in for the UnityScript runtime's dynamic Array and its length extension.
+using System.Collections;
+
+namespace UnityScript.Lang
+{
+	public class Array : CollectionBase
+	{
+		public int length { get { return Count; } }
+		public object this[int index] { get { return InnerList[index]; } set { InnerList[index] = value; } }
+		public void Add(object value) { InnerList.Add(value); }
+		public System.Array ToBuiltin(System.Type type) { return InnerList.ToArray(type); }
+	}
+
+	public static class Extensions
+	{
+		public static int get_length(System.Array a) { return a.Length; }
+	}
+}
