@@ -703,7 +703,7 @@ public class globals : MonoBehaviour
 		}
 	}
 
-	public static void EmbosedText(Rect _rect, string _text, Color _color, bool _localized)
+	public static void EmbosedText(Rect _rect, string _text, Color _color, bool _localized = true)
 	{
 		if (s_chinese_version && _localized)
 		{
