@@ -247,3 +247,14 @@ public enum eExplosionSetType
     EXPLOSION_SET_NONE = 0,
     EXPLOSION_SET_DEFAULT = 1
 }
+
+/// <summary>
+/// Indexes TextsLibrary.s_texts. The Chinese build does not show ids below 5 through
+/// player_controller.ShowInfoText(TextID).
+/// </summary>
+[System.Serializable]
+public enum TextID
+{
+    TEXT_NONE = 0,
+    TEXT_CHECK_POINT = 1
+}

@@ -28,6 +28,11 @@ namespace UnityEngine
 
 	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4 }
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1, SystemSetting = -2;
+	}
+
 	public static class Screen
 	{
 		public static int width { get; private set; } = 320;
@@ -35,6 +40,7 @@ namespace UnityEngine
 		public static bool fullScreen;
 		public static bool showCursor = true;
 		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
+		public static int sleepTimeout = SleepTimeout.SystemSetting;
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
@@ -133,6 +139,10 @@ namespace UnityEngine
 	public static class AndroidInput
 	{
 		public static bool secondaryTouchEnabled { get { return false; } }
+		public static int touchCountSecondary { get { return 0; } }
+		public static int secondaryTouchWidth { get { return 0; } }
+		public static int secondaryTouchHeight { get { return 0; } }
+		public static Touch GetSecondaryTouch(int index) { throw new ArgumentOutOfRangeException("index"); }
 	}
 
 	// No network here: the request is printed and finishes with an error.

@@ -141,6 +141,13 @@ namespace UnityEngine
 				if (t.gameObject.m_active) { Component c = t.gameObject.GetComponent(type); if (c) return c; }
 			return null;
 		}
+		public Component[] GetComponentsInChildren(Type type)
+		{
+			List<Component> list = new List<Component>();
+			foreach (Transform t in transform.SelfAndDescendants())
+				if (t.gameObject.m_active) list.AddRange(t.gameObject.GetComponents(type));
+			return list.ToArray();
+		}
 
 		public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
 		public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
@@ -186,6 +193,7 @@ namespace UnityEngine
 		public Component GetComponent(string type) { return m_game_object.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_game_object.GetComponent<T>(); }
 		public Component GetComponentInChildren(Type type) { return m_game_object.GetComponentInChildren(type); }
+		public Component[] GetComponentsInChildren(Type type) { return m_game_object.GetComponentsInChildren(type); }
 		public void SendMessage(string methodName) { m_game_object.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_game_object.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
