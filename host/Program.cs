@@ -73,31 +73,25 @@ public static class Program
 		return set;
 	}
 
-	static void Frames(int n) { for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame(); }
-	static int Seconds(string s) { return Mathf.Max(1, Mathf.RoundToInt(float.Parse(s, Inv) / Engine.FixedStep)); }
 	static KeyCode Key(string s) { return (KeyCode)Enum.Parse(typeof(KeyCode), s, true); }
-
-	// GUI pixels (y down) to the engine's mouse position (y up).
-	static void Mouse(float x, float y) { Input.SetMousePosition(new Vector3(x, Screen.height - y, 0)); }
 
 	static bool Run(string[] w)
 	{
 		switch (w[0])
 		{
 			case "quit": return false;
-			case "wait": Frames(Seconds(w[1])); break;
-			case "frames": Frames(int.Parse(w[1])); break;
+			case "wait": Driver.Wait(float.Parse(w[1], Inv)); break;
+			case "frames": Driver.Frames(int.Parse(w[1])); break;
 			case "show": Show(); break;
-			case "key":
-				Input.SetKey(Key(w[1]), true); Frames(1);
-				Input.SetKey(Key(w[1]), false); Frames(1);
+			case "key": Driver.Key(Key(w[1])); break;
+			case "hold": Driver.Hold(Key(w[1]), float.Parse(w[2], Inv)); break;
+			case "mouse": Driver.Mouse(float.Parse(w[1], Inv), float.Parse(w[2], Inv)); Driver.Frames(1); break;
+			case "click":
+				if (w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, Inv, out float x) && float.TryParse(w[2], NumberStyles.Float, Inv, out float y))
+					Driver.Click(x, y);
+				else if (!Driver.Click(string.Join(" ", w, 1, w.Length - 1)))
+					Console.WriteLine("nothing named \"" + string.Join(" ", w, 1, w.Length - 1) + "\" on screen");
 				break;
-			case "hold":
-				Input.SetKey(Key(w[1]), true); Frames(Seconds(w[2]));
-				Input.SetKey(Key(w[1]), false); Frames(1);
-				break;
-			case "mouse": Mouse(float.Parse(w[1], Inv), float.Parse(w[2], Inv)); Frames(1); break;
-			case "click": Click(w); break;
 			case "send":
 				object value = null;
 				if (w.Length > 3)
@@ -106,9 +100,9 @@ public static class Program
 					value = float.TryParse(v, NumberStyles.Float, Inv, out float f) ? (object)f : v;
 				}
 				Engine.Send(w[1], w[2], value);
-				Frames(1);
+				Driver.Frames(1);
 				break;
-			case "load": Application.LoadLevel(int.Parse(w[1])); Frames(1); break;
+			case "load": Application.LoadLevel(int.Parse(w[1])); Driver.Frames(1); break;
 			case "pref": Console.WriteLine(w[1] + " = " + Pref(w[1])); break;
 			default: Console.WriteLine("? " + string.Join(" ", w)); break;
 		}
@@ -121,23 +115,6 @@ public static class Program
 		if (PlayerPrefs.GetInt(key, int.MinValue) != int.MinValue) return PlayerPrefs.GetInt(key).ToString();
 		if (!float.IsNaN(PlayerPrefs.GetFloat(key, float.NaN))) return PlayerPrefs.GetFloat(key).ToString(Inv);
 		return "\"" + PlayerPrefs.GetString(key) + "\"";
-	}
-
-	static void Click(string[] w)
-	{
-		float x, y;
-		if (w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, Inv, out x) && float.TryParse(w[2], NumberStyles.Float, Inv, out y)) { }
-		else
-		{
-			string text = string.Join(" ", w, 1, w.Length - 1);
-			GuiItem hit = Engine.GuiItems.FindLast(i => i.Text == text && i.Kind != "Texture");
-			if (hit == null) { Console.WriteLine("nothing named \"" + text + "\" on screen"); return; }
-			x = hit.Rect.x + hit.Rect.width / 2;
-			y = hit.Rect.y + hit.Rect.height / 2;
-		}
-		Mouse(x, y);
-		Input.SetKey(KeyCode.Mouse0, true); Frames(1);
-		Input.SetKey(KeyCode.Mouse0, false); Frames(1);
 	}
 
 	static void Show()

@@ -22,7 +22,16 @@ public abstract class TestScene
 		Engine.LoadLevel(0);
 	}
 
-	protected static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
+	// The game as the host starts it: the full build list, from the given level.
+	protected static void StartAt(int level, RuntimePlatform platform = RuntimePlatform.WindowsPlayer)
+	{
+		Application.platform = platform;
+		Engine.SetBuildList(Scenes.BuildList());
+		Engine.LoadLevel(level);
+		Engine.Frame();
+	}
+
+	protected static void Frames(int n) { Driver.Frames(n); }
 }
 
 public class Recorder : MonoBehaviour
