@@ -241,6 +241,7 @@ public static class Scenes
 		Func<PlayerSpecialWeapon, eSpecialWeaponType, string, PlayerSpecialWeapon> special = (w, type, state_name) =>
 		{
 			w.weapon_type = w.weapon_slot = type;
+			w.upgrade = -1;
 			w.game_state_name = state_name;
 			w.gui_quad_icon = icon(state_name + "_icon", 0, 0);
 			w.gui_quad_counter = quad(state_name + "_counter", 0, 0, 32, 32);
