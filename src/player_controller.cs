@@ -1188,13 +1188,13 @@ public class player_controller : MonoBehaviour
 	
 				// Movement is allowed while inside the bounds or when heading back inward, so a
 				// position past a bound can still return. The clamps below then settle it.
-				if(m_screen_pos.x < s_max_touch_pos_x || input_dir.x >= 0)
-					if(m_screen_pos.x > s_min_touch_pos_x || input_dir.x <= 0)
+				if(m_screen_pos.x < s_max_touch_pos_x || input_dir.x <= 0)
+					if(m_screen_pos.x > s_min_touch_pos_x || input_dir.x >= 0)
 						m_screen_pos.x += acceleration_joypad * dt * input_dir.x; 
 	
 				// The joypad stops 20 px from the bottom, while tilt and keyboard stop at 0.
-				if(m_screen_pos.y < s_max_touch_pos_y || input_dir.z >= 0)
-					if(m_screen_pos.y > 20.0f || input_dir.z <= 0)
+				if(m_screen_pos.y < s_max_touch_pos_y || input_dir.z <= 0)
+					if(m_screen_pos.y > 20.0f || input_dir.z >= 0)
 						m_screen_pos.y += acceleration_joypad * dt * input_dir.z; 
 				
 				if(PlatformUtils.IsLandscape())
@@ -1270,12 +1270,12 @@ public class player_controller : MonoBehaviour
 					input_dir.z = 0;
 				}
 	
-				if(m_screen_pos.x < s_max_touch_pos_x || input_dir.x >= 0)
-					if(m_screen_pos.x > s_min_touch_pos_x || input_dir.x <= 0)
+				if(m_screen_pos.x < s_max_touch_pos_x || input_dir.x <= 0)
+					if(m_screen_pos.x > s_min_touch_pos_x || input_dir.x >= 0)
 						m_screen_pos.x += acceleration_tilt * dt * input_dir.x; 
 	
-				if(m_screen_pos.y < s_max_touch_pos_y || input_dir.z >= 0)
-					if(m_screen_pos.y > 0 || input_dir.z <= 0)
+				if(m_screen_pos.y < s_max_touch_pos_y || input_dir.z <= 0)
+					if(m_screen_pos.y > 0 || input_dir.z >= 0)
 						m_screen_pos.y += acceleration_tilt * dt * input_dir.z;
 						
 				if(PlatformUtils.IsLandscape())
@@ -1364,12 +1364,12 @@ public class player_controller : MonoBehaviour
 					input_dir.x = joystick_scr.position.x;
 					input_dir.z = joystick_scr.position.y;
 	
-					if(m_screen_pos.x < s_max_touch_pos_x || input_dir.x >= 0)
-						if(m_screen_pos.x > s_min_touch_pos_x || input_dir.x <= 0)
+					if(m_screen_pos.x < s_max_touch_pos_x || input_dir.x <= 0)
+						if(m_screen_pos.x > s_min_touch_pos_x || input_dir.x >= 0)
 							m_screen_pos.x += acceleration_joypad * gui_settings.s_joypad_sensitivity * dt * input_dir.x; 
 	
-					if(m_screen_pos.y < s_max_touch_pos_y || input_dir.z >= 0)
-						if(m_screen_pos.y > 20.0f || input_dir.z <= 0)
+					if(m_screen_pos.y < s_max_touch_pos_y || input_dir.z <= 0)
+						if(m_screen_pos.y > 20.0f || input_dir.z >= 0)
 							m_screen_pos.y += acceleration_joypad * gui_settings.s_joypad_sensitivity * dt * input_dir.z; 
 					
 					if(PlatformUtils.IsLandscape())
@@ -1403,12 +1403,12 @@ public class player_controller : MonoBehaviour
 						input_dir.Normalize();
 				}
 
-				if(m_screen_pos.x < s_max_touch_pos_x || input_dir.x >= 0)
-					if(m_screen_pos.x > s_min_touch_pos_x || input_dir.x <= 0)
+				if(m_screen_pos.x < s_max_touch_pos_x || input_dir.x <= 0)
+					if(m_screen_pos.x > s_min_touch_pos_x || input_dir.x >= 0)
 						m_screen_pos.x += acceleration_tilt * gui_settings.s_keyboard_sensitivity * dt * input_dir.x; 
 	
-				if(m_screen_pos.y < s_max_touch_pos_y || input_dir.z >= 0)
-					if(m_screen_pos.y > 0 || input_dir.z <= 0)
+				if(m_screen_pos.y < s_max_touch_pos_y || input_dir.z <= 0)
+					if(m_screen_pos.y > 0 || input_dir.z >= 0)
 						m_screen_pos.y += acceleration_tilt * gui_settings.s_keyboard_sensitivity * dt * input_dir.z;
 
 				if(PlatformUtils.IsLandscape())
