@@ -104,6 +104,7 @@ public static class Program
 				break;
 			case "load": Application.LoadLevel(int.Parse(w[1])); Driver.Frames(1); break;
 			case "pref": Console.WriteLine(w[1] + " = " + Pref(w[1])); break;
+			case "where": Where(string.Join(" ", w, 1, w.Length - 1)); break;
 			default: Console.WriteLine("? " + string.Join(" ", w)); break;
 		}
 		return true;
@@ -115,6 +116,18 @@ public static class Program
 		if (PlayerPrefs.GetInt(key, int.MinValue) != int.MinValue) return PlayerPrefs.GetInt(key).ToString();
 		if (!float.IsNaN(PlayerPrefs.GetFloat(key, float.NaN))) return PlayerPrefs.GetFloat(key).ToString(Inv);
 		return "\"" + PlayerPrefs.GetString(key) + "\"";
+	}
+
+	// An object's place, and what the HUD and the particles show of it.
+	static void Where(string name)
+	{
+		GameObject o = GameObject.Find(name);
+		if (!o) { Console.WriteLine("no active object named " + name); return; }
+		string s = o.name + " at " + o.transform.position;
+		if (o.particleEmitter) s += ", " + o.particleEmitter.particleCount + " particles";
+		GUIQuadObj q = o.GetComponent<GUIQuadObj>();
+		if (q) s += ", quad " + (q.Visible ? "" : "hidden ") + "width " + q.Width + " alpha " + q.Alpha.ToString(Inv) + " uv.x " + q.uv_rect.x.ToString(Inv);
+		Console.WriteLine(s);
 	}
 
 	static void Show()

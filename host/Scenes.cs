@@ -215,7 +215,7 @@ public static class Scenes
 				Add<weapons>(level, w =>
 				{
 					w.cannon_firerate = firerate + i;
-					w.bullet_particle = Emitter("bullets", level);
+					w.bullet_particle = Emitter(level.name + "_bullets", level);
 					w.bullet_particle.localVelocity = new Vector3(0, 0, 200);
 				});
 			}
