@@ -185,6 +185,8 @@ namespace UnityEngine
 			if (value == null) return type.IsValueType ? Activator.CreateInstance(type) : null;
 			if (type.IsInstanceOfType(value)) return value;
 			if (type.IsEnum) return Enum.ToObject(type, System.Convert.ToInt32(value));
+			// The host names an object where a message takes one (a collider's or a sender's).
+			if (value is string name && type == typeof(GameObject)) return GameObject.Find(name);
 			if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(type))
 				return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
 			return value;
