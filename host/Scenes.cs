@@ -176,7 +176,7 @@ public static class Scenes
 		Func<string, float, float, int, int, GUIQuadObj> quad = (name, x, y, w, h) =>
 			Add<GUIQuadObj>(Obj(name, hud), q => { q.location = new Vector2(x, y); q.width = w; q.height = h; });
 		Func<string, GUIText> text = name => Add<GUIText>(Obj(name, hud));
-		Func<string, GUITexture> texture = name => Add<GUITexture>(Obj(name, hud), t => { t.texture = Tex(name); t.pixelInset = new Rect(0, 0, 64, 64); });
+		Func<string, GUITexture> texture = name => Add<GUITexture>(Obj(name, hud), t => { t.texture = Tex(name); t.pixelInset = new Rect(0, 0, 64, 64); t.transform.localScale = new Vector3(0, 0, 1); });
 
 		GameObject pause_menu = Obj("PauseMenu");
 		Add<gui_settings>(pause_menu);
@@ -277,7 +277,7 @@ public static class Scenes
 		GameObject turret = Obj("Turret", player);
 		Add<weapons>(turret, w => { w.cannon_firerate = 2f; w.bullet_particle = Emitter("turret_bullets", turret); });
 		GameObject joystick = Obj("Joystick", hud, new Vector3(0.2f, 0.15f, 0));
-		Add<GUITexture>(joystick, t => t.pixelInset = new Rect(-48, -48, 96, 96));
+		Add<GUITexture>(joystick, t => { t.pixelInset = new Rect(-48, -48, 96, 96); t.transform.localScale = new Vector3(0, 0, 1); });
 
 		Add<player_controller>(player, p =>
 		{
