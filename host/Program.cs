@@ -104,6 +104,7 @@ public static class Program
 				break;
 			case "load": Application.LoadLevel(int.Parse(w[1])); Driver.Frames(1); break;
 			case "pref": Console.WriteLine(w[1] + " = " + Pref(w[1])); break;
+			case "tilt": Input.SetAcceleration(new Vector3(float.Parse(w[1], Inv), float.Parse(w[2], Inv), float.Parse(w[3], Inv))); Driver.Frames(1); break;
 			case "where": Where(string.Join(" ", w, 1, w.Length - 1)); break;
 			default: Console.WriteLine("? " + string.Join(" ", w)); break;
 		}
