@@ -125,20 +125,23 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static Object Load(string path) { return null; }
-		public static Object Load(string path, Type type) { return null; }
+		// Empty: no asset folder here; a test may register assets by path.
+		public static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static Object Load(string path, Type type) { return assets.TryGetValue(path, out Object o) && type.IsInstanceOfType(o) ? o : null; }
 		public static void UnloadUnusedAssets() { }
 	}
 
 	public static class SystemInfo
 	{
-		public static string deviceModel { get { return "Host " + Environment.OSVersion.Platform; } }
+		// Set by a test standing in for a device.
+		public static string deviceModel = "Host " + Environment.OSVersion.Platform;
 		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
 	}
 
 	public static class AndroidInput
 	{
-		public static bool secondaryTouchEnabled { get { return false; } }
+		public static bool secondaryTouchEnabled;
 		public static int touchCountSecondary { get { return 0; } }
 		public static int secondaryTouchWidth { get { return 0; } }
 		public static int secondaryTouchHeight { get { return 0; } }
