@@ -122,6 +122,7 @@ public class explosion : MonoBehaviour
             if(particle_instanced)
             {
                 clone_particle = (GameObject)Instantiate(particle_1, pos + new Vector3(0, particle_offset_y_1, 0), Quaternion.identity);
+                clone_particle.active = true;
                 clone_particle.particleEmitter.emit = true;
             }
             else
@@ -146,6 +147,7 @@ public class explosion : MonoBehaviour
             if(particle_instanced)
             {
                 clone_particle = (GameObject)Instantiate(particle_2, pos + new Vector3(0, particle_offset_y_2, 0), Quaternion.identity);
+                clone_particle.active = true;
                 clone_particle.particleEmitter.emit = true;
             }
             else
@@ -167,6 +169,7 @@ public class explosion : MonoBehaviour
             if(particle_instanced)
             {
                 clone_particle = (GameObject)Instantiate(particle_3, pos + new Vector3(0, particle_offset_y_3, 0), Quaternion.identity);
+                clone_particle.active = true;
                 clone_particle.particleEmitter.emit = true;
             }
             else
@@ -188,6 +191,7 @@ public class explosion : MonoBehaviour
             if(particle_instanced)
             {
                 clone_particle = (GameObject)Instantiate(particle_4, pos + new Vector3(0, particle_offset_y_4, 0), Quaternion.identity);
+                clone_particle.active = true;
                 clone_particle.particleEmitter.emit = true;
             }
             else
