@@ -63,9 +63,10 @@ public class LevelCallsTests : TestScene
 		Assert.Equal(2, Achievements.s_achievements.Count(a => a.done));
 		globals.s_debug = true;
 		Achievements.CompleteAllAchievements();
-		Assert.All(Achievements.s_achievements, a => Assert.Equal(1, PlayerPrefs.GetInt("ach" + a.identifier)));
+		bool all_saved = Achievements.s_achievements.All(a => a.done && PlayerPrefs.GetInt("ach" + a.identifier) == 1);
 		Achievements.ClearAllAchievements();
 		globals.s_debug = false;
+		Assert.True(all_saved);
 		Achievements.LoadAchievements();
 		Assert.DoesNotContain(Achievements.s_achievements, a => a.done || PlayerPrefs.HasKey("ach" + a.identifier));
 	}
@@ -121,9 +122,10 @@ public class LevelCallsTests : TestScene
 		Assert.Equal(4, globals.GetOnlineTotalScoreID());
 		Assert.Equal("中等", globals.GetGameModeAndDifficultyText());
 		globals.s_rennetix_version = false;
-		Assert.Equal("Survival - Medium+1", globals.GetGameModeAndDifficultyText());
+		string text = globals.GetGameModeAndDifficultyText();
 		globals.s_rennetix_version = true;
 		globals.s_game_mode = globals.s_difficulty = 0;
+		Assert.Equal("Survival - Medium+1", text);
 	}
 
 	[Fact]
