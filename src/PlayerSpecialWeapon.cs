@@ -38,9 +38,10 @@ public class PlayerSpecialWeapon : MonoBehaviour
 		return (s_special_weapons_flags & (1 << (int)eSpecialWeaponType.SW_LIGHTING)) == 0;
 	}
 
+	// -1 is a weapon not owned yet (the shop sells it first): it takes no ammo.
 	public virtual bool CanUpgrade()
 	{
-		return upgrade < player_controller.s_max_sw_upgrade;
+		return upgrade >= 0 && upgrade < player_controller.s_max_sw_upgrade;
 	}
 
 	public virtual void UpgradeWeapon()

@@ -105,6 +105,7 @@ public class GameplayTests : TestScene
 		PlayerPrefs.SetInt("wu_timewarp", 2);
 		PlayerPrefs.SetInt("wu_rockets", 1);
 		PlayerPrefs.SetInt("wu_lighting", 1);
+		PlayerPrefs.SetInt("wu_shield", 0);
 		Fly();
 		PlayerSpecialWeapon warp = P.special_weapons[0], rockets = P.special_weapons[1], lightning = P.special_weapons[2], shield = P.special_weapons[3];
 		Driver.Wait(1);
@@ -215,6 +216,7 @@ public class GameplayTests : TestScene
 	[Fact]
 	public void PickUpsGiveHealthCoinsWeaponLevelAmmoAndLife()
 	{
+		PlayerPrefs.SetInt("wu_timewarp", 0);
 		Fly();
 		Driver.Frames(2);
 		P.health = 50;
@@ -253,6 +255,7 @@ public class GameplayTests : TestScene
 	[Fact]
 	public void BonusManagerChargesBudgetsDemotesCoinsAndChoosesByDistance()
 	{
+		PlayerPrefs.SetInt("wu_rockets", 0);
 		Fly();
 		Driver.Frames(1);
 		BonusManager manager = BonusManager.s_instance;

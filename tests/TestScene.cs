@@ -13,6 +13,9 @@ public abstract class TestScene
 	{
 		Engine.Reset();
 		Debug.Quiet = true;
+		// A new run of the program: the main menu has no one-shot message left from another test.
+		gui_main_menu.s_game_over = gui_main_menu.s_show_high_score_msg = gui_main_menu.s_new_difficulty_unlocked = false;
+		gui_main_menu.s_show_difficulty_selection = false;
 	}
 
 	// Builds a one-scene build list from the setup and loads it: inspector values first, then Awake.
