@@ -92,7 +92,7 @@ public class ScreensTests : TestScene
 	}
 
 	[Fact]
-	public void MenuContinuesTheCheckpointChoosesADifficultyAndExits()
+	public void MenuOffersTheDifficultiesThenContinuesTheCheckpoint()
 	{
 		PlayerPrefs.SetInt("level_ix", 8);
 		PlayerPrefs.SetInt("unlocked_difficulty", 1);
@@ -102,10 +102,6 @@ public class ScreensTests : TestScene
 		Assert.False(Shows("困难"));
 		Click("中等");
 		Assert.Equal(1, globals.s_difficulty);
-		Click("退出");
-		Assert.True(Engine.QuitRequested);
-
-		Engine.QuitRequested = false;
 		Click("继续");
 		Assert.True(globals.s_load_check_point);
 		Assert.Equal(8, Engine.LoadedLevel);
@@ -113,7 +109,7 @@ public class ScreensTests : TestScene
 
 	// The menus issue: a saved high score shows in the list in order.
 	[Fact]
-	public void HighScoreListShowsTheSavedScoresBestFirst()
+	public void HighScoreListShowsTheSavedScoresBestFirstAndExitQuits()
 	{
 		gui_main_menu.SaveNewHighScore(500, 20, 0);
 		gui_main_menu.SaveNewHighScore(1500, 30, 3);
@@ -121,6 +117,9 @@ public class ScreensTests : TestScene
 		Click("高分榜");
 		string[] texts = Engine.GuiItems.Select(i => i.Text).Distinct().ToArray();
 		Assert.Equal(new[] { "简单", "1.", "1500", "30 %", "2.", "500", "20 %", "返回" }, texts.SkipWhile(t => t != "简单").ToArray());
+		Click("返回");
+		Click("退出");
+		Assert.True(Engine.QuitRequested);
 	}
 
 	// The menus issue: Collect pays an achievement's 1000 coins once.
