@@ -51,8 +51,8 @@ public class PauseTests : TestScene
 		Assert.All(mine, a => Assert.True(Shows(T(a.text_1)), a.text_1));
 
 		Click(T("Settings"));
-		Click("High");
-		Assert.True(Shows("Low"));
+		Click(TextsLibrary.LocalizeText("High"));
+		Assert.True(Shows(TextsLibrary.LocalizeText("Low")));
 		Assert.Equal(0, PlayerPrefs.GetInt("graphic_quality"));
 		Click(T("Back"));
 		Click(T("Resume"), 20);

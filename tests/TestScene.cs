@@ -2,6 +2,7 @@
 // that records the messages a level object receives.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,9 +14,36 @@ public abstract class TestScene
 	{
 		Engine.Reset();
 		Debug.Quiet = true;
-		// A new run of the program: the main menu has no one-shot message left from another test.
-		gui_main_menu.s_game_over = gui_main_menu.s_show_high_score_msg = gui_main_menu.s_new_difficulty_unlocked = false;
-		gui_main_menu.s_show_difficulty_selection = false;
+		// A new run of the program: every static of the game back to its first value.
+		foreach (KeyValuePair<FieldInfo, object> f in s_first_values)
+			if (f.Key.IsInitOnly) Array.Copy((Array)f.Value, (Array)f.Key.GetValue(null), ((Array)f.Value).Length);
+			else f.Key.SetValue(null, Copy(f.Value));
+	}
+
+	static readonly Dictionary<FieldInfo, object> s_first_values = new Dictionary<FieldInfo, object>();
+	static readonly MethodInfo s_clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+	static TestScene()
+	{
+		foreach (Type t in typeof(globals).Assembly.GetTypes())
+		{
+			if (t.IsGenericTypeDefinition) continue;
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && (!f.IsInitOnly || f.FieldType.IsArray)) s_first_values[f] = Copy(f.GetValue(null));
+		}
+	}
+
+	// Arrays and the game's own data objects are copied, so what a test changes in them stays there.
+	static object Copy(object v)
+	{
+		if (v is Array a)
+		{
+			Array c = (Array)a.Clone();
+			for (int i = 0; a.Rank == 1 && i < c.Length; i++) c.SetValue(Copy(c.GetValue(i)), i);
+			return c;
+		}
+		return v != null && v.GetType().Assembly == typeof(globals).Assembly ? s_clone.Invoke(v, null) : v;
 	}
 
 	// Builds a one-scene build list from the setup and loads it: inspector values first, then Awake.
