@@ -14,13 +14,7 @@ public class GameplayTests : TestScene
 
 	static void Fly(RuntimePlatform platform = RuntimePlatform.WindowsPlayer, int controls = 0)
 	{
-		gui_main_menu.s_initialized = false;
-		globals.s_load_check_point = false;
-		gui_pause_menu.s_tutorial_state = TutorialState.TS_NONE;
-		PlayerSpecialWeapon.s_special_weapons_flags = 0;
 		player_controller.s_controlls_type = controls;
-		player_controller.s_plane_model_ix = 0;
-		BillingSystem.ClearBilling();
 		StartAt(5, platform);
 	}
 

@@ -6,15 +6,6 @@ using Xunit;
 
 public class ScreensTests : TestScene
 {
-	public ScreensTests()
-	{
-		gui_main_menu.s_initialized = gui_main_menu.s_game_over = gui_main_menu.s_show_high_score_msg = false;
-		gui_main_menu.s_show_difficulty_selection = gui_main_menu.s_new_difficulty_unlocked = false;
-		gui_victory_finished_game_level.s_from_main_menu = globals.s_load_check_point = false;
-		globals.s_difficulty = globals.s_game_mode = 0;
-		BillingSystem.ClearBilling();
-	}
-
 	// Build indexes (host/Scenes.cs): the last mission and the finished-game screen.
 	const int LastMission = 23, FinishedGame = 25;
 
