@@ -74,7 +74,9 @@ public static class Scenes
 	static explosion Explosion(string name, GameObject parent = null)
 	{
 		GameObject go = Obj(name, parent);
-		return Add<explosion>(go, e => { e.particle_1 = Emitter(name + "_particle", go).gameObject; e.sound_1 = Add<AudioSource>(go); });
+		ParticleEmitter particle = Emitter(name + "_particle", go);
+		particle.minEmission = particle.maxEmission = 30f;
+		return Add<explosion>(go, e => { e.particle_1 = particle.gameObject; e.sound_1 = Add<AudioSource>(go); });
 	}
 
 	static Texture[] Textures(string name, int count)

@@ -168,9 +168,9 @@ public class LevelCallsTests : TestScene
 		Engine.Send("explosion_house", "OnExplosionSelf", null);
 		GameObject clone = GameObject.Find("explosion_house_particle(Clone)");
 		Assert.Equal(new Vector3(5, 2, 80), clone.transform.position);
-		Assert.True(clone.particleEmitter.emit);
 		Assert.False(house.sound_1.isPlaying);
 		Driver.Wait(0.5f);
+		Assert.NotEqual(0, clone.particleEmitter.particleCount);
 		Assert.True(house.sound_1.isPlaying);
 		Assert.InRange(house.sound_1.pitch, 0.8f, 1.2f);
 		Assert.NotEqual(1f, house.sound_1.pitch);
@@ -259,7 +259,7 @@ public class LevelCallsTests : TestScene
 		RenderSettings.fog = true;
 		Mission();
 		Assert.False(RenderSettings.fog);
-		QualityManager manager = (QualityManager)Object.FindObjectOfType(typeof(QualityManager));
+		QualityManager manager = (QualityManager)Object.FindObjectsOfType(typeof(QualityManager))[0];
 		GameObject tree = new GameObject("tree");
 		manager.quality_list = new[]
 		{
@@ -292,7 +292,7 @@ public class LevelCallsTests : TestScene
 	{
 		Screen.SetResolution(640, 960, false);
 		StartAt(1);
-		GUISkin skin = ((gui_main_menu)Object.FindObjectOfType(typeof(gui_main_menu))).mySkin;
+		GUISkin skin = ((gui_main_menu)Object.FindObjectsOfType(typeof(gui_main_menu))[0]).mySkin;
 		Assert.Equal(4, skin.GetStyle("button").overflow.left);
 		Assert.Equal(16, skin.GetStyle("horizontalsliderthumb").padding.left);
 		Screen.SetResolution(256, 384, false);
@@ -330,8 +330,8 @@ public class LevelCallsTests : TestScene
 		Driver.Key(KeyCode.Escape);
 		Assert.Equal(L("Missions"), Focused());
 
-		GUISkin skin = ((gui_main_menu)Object.FindObjectOfType(typeof(gui_main_menu))).mySkin;
-		skin.customStyles = new[] { new GUIStyle { name = "icon_cursor", normal = { background = new Texture2D { name = "cursor" } } } };
+		GUISkin skin = ((gui_main_menu)Object.FindObjectsOfType(typeof(gui_main_menu))[0]).mySkin;
+		skin.customStyles = new[] { new GUIStyle { name = "icon_cursor", normal = { background = new Texture2D(64, 64) { name = "cursor" } } } };
 		Driver.Mouse(100, 200);
 		Frames(1);
 		skin.customStyles = new GUIStyle[0];
@@ -343,7 +343,7 @@ public class LevelCallsTests : TestScene
 	public void GuiTexturesComeFromThePlatformFolderThenTheWideOneAndInPortraitFromGui()
 	{
 		foreach (string dir in new[] { "_Gui/", "_GuiWide/", "_GuiMac/" })
-			Resources.assets[dir + "loading_texture"] = new Texture2D { name = dir };
+			Resources.assets[dir + "loading_texture"] = new Texture2D(64, 64) { name = dir };
 		try
 		{
 			StartAt(4);
@@ -353,7 +353,7 @@ public class LevelCallsTests : TestScene
 			Assert.NotNull(Item("_GuiMac/"));
 			StartAt(4, RuntimePlatform.Android);
 			Assert.NotNull(Item("_GuiWide/"));
-			Resources.assets["_GuiWide/_CHN/loading_texture"] = new Texture2D { name = "_GuiWide/_CHN/" };
+			Resources.assets["_GuiWide/_CHN/loading_texture"] = new Texture2D(64, 64) { name = "_GuiWide/_CHN/" };
 			StartAt(4, RuntimePlatform.Android);
 			Assert.NotNull(Item("_GuiWide/_CHN/"));
 		}

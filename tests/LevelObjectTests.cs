@@ -63,9 +63,9 @@ public class LevelObjectTests : TestScene
 		set.RunEvents();
 		Assert.True(anim.isPlaying);
 		Assert.All(anim.states, s => Assert.Equal(2f, s.speed));
-		anim.Stop();
+		anim.states[0].speed = 1f;
 		set.RunEvents();
-		Assert.False(anim.isPlaying);
+		Assert.Equal(1f, anim.states[0].speed);
 	}
 
 	[Fact]

@@ -1,6 +1,6 @@
 // Stand-in for the engine's player services: Application, Screen, Time, PlayerPrefs (a real store in a
-// file the host names, in memory for tests), Debug, Resources (no asset folder: finds nothing),
-// SystemInfo, AndroidInput (no secondary touch pad) and WWW (no network here).
+// file the host names, in memory for tests), Debug, Resources (no asset folder: only what a test
+// registers), SystemInfo, AndroidInput (no secondary touch pad) and WWW (no network here).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,8 +10,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4,
-		WindowsWebPlayer = 5, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
 	}
 
 	public static class Application
@@ -26,7 +25,7 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4 }
+	public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, LandscapeRight = 4 }
 
 	public static class SleepTimeout
 	{
@@ -94,7 +93,6 @@ namespace UnityEngine
 		static void Set(string key, object value) { s_values[key] = value; Save(); }
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetString(string key, string value) { Set(key, value); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
@@ -112,14 +110,12 @@ namespace UnityEngine
 		}
 		public static bool HasKey(string key) { return s_values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (s_values.Remove(key)) Save(); }
-		public static void DeleteAll() { s_values.Clear(); Save(); }
 	}
 
 	public static class Debug
 	{
 		public static bool Quiet;
 		public static void Log(object message) { if (!Quiet) Console.WriteLine(message); }
-		public static void LogWarning(object message) { Log("Warning: " + message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 	}
 
@@ -127,7 +123,6 @@ namespace UnityEngine
 	{
 		// Empty: no asset folder here; a test may register assets by path.
 		public static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type) { return assets.TryGetValue(path, out Object o) && type.IsInstanceOfType(o) ? o : null; }
 		public static void UnloadUnusedAssets() { }
 	}
@@ -148,13 +143,10 @@ namespace UnityEngine
 		public static Touch GetSecondaryTouch(int index) { throw new ArgumentOutOfRangeException("index"); }
 	}
 
-	// No network here: the request is printed and finishes with an error.
+	// No network here: the request is printed and is done at once.
 	public class WWW
 	{
-		public readonly string url;
-		public WWW(string url) { this.url = url; Debug.Log("WWW " + url); }
+		public WWW(string url) { Debug.Log("WWW " + url); }
 		public bool isDone { get { return true; } }
-		public string error { get { return "no network"; } }
-		public string text { get { return ""; } }
 	}
 }

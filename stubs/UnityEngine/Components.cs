@@ -14,7 +14,6 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D() { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
@@ -47,9 +46,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material sharedMaterial;
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 	}
 
 	public class ParticleRenderer : Renderer { }
@@ -61,43 +58,36 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f;
-		public bool loop, ignoreListenerVolume, playOnAwake;
+		public bool loop, ignoreListenerVolume;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { }
 	}
-
-	public class AudioClip : Object { }
 
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public class AnimationState
 	{
-		public string name;
-		public float speed = 1f, time;
+		public float speed = 1f;
 	}
 
 	public class Animation : Behaviour, IEnumerable
 	{
-		public List<AnimationState> states = new List<AnimationState> { new AnimationState { name = "default" } };
+		public List<AnimationState> states = new List<AnimationState> { new AnimationState() };
 		public bool isPlaying { get; private set; }
 		public bool Play() { isPlaying = true; return true; }
-		public void Stop() { isPlaying = false; }
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 	}
 
 	public struct Particle
 	{
 		public Vector3 position, velocity;
-		public float energy, startEnergy, size;
+		public float energy, size;
 		public Color color;
 	}
 
@@ -109,7 +99,6 @@ namespace UnityEngine
 		public float minSize = 1f, maxSize = 1f, minEnergy = 1f, maxEnergy = 1f;
 		public float minEmission, maxEmission;
 		public Vector3 localVelocity, worldVelocity;
-		public bool useWorldSpace = true;
 		Particle[] m_particles = new Particle[0];
 		float m_emit_carry;
 
@@ -128,7 +117,7 @@ namespace UnityEngine
 				{
 					position = transform.position,
 					velocity = worldVelocity + transform.TransformDirection(localVelocity),
-					energy = energy, startEnergy = energy,
+					energy = energy,
 					size = Random.Range(minSize, maxSize), color = Color.white
 				};
 			}
@@ -138,7 +127,7 @@ namespace UnityEngine
 		{
 			Particle[] list = new Particle[m_particles.Length + 1];
 			m_particles.CopyTo(list, 0);
-			list[m_particles.Length] = new Particle { position = pos, velocity = velocity, size = size, energy = energy, startEnergy = energy, color = color };
+			list[m_particles.Length] = new Particle { position = pos, velocity = velocity, size = size, energy = energy, color = color };
 			m_particles = list;
 		}
 		public void ClearParticles() { m_particles = new Particle[0]; }
@@ -164,18 +153,17 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
+	public enum RigidbodyInterpolation { None = 0, Interpolate = 1 }
 
 	public class Rigidbody : Component
 	{
 		public bool isKinematic, useGravity = true;
 		public RigidbodyInterpolation interpolation;
-		public Vector3 velocity;
 	}
 
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 		internal virtual bool Raycast(Ray ray, float max, out float distance) { distance = 0; return false; }
 		internal virtual float Distance(Vector3 p) { return float.PositiveInfinity; }
 	}
@@ -197,45 +185,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center, size = Vector3.one;
-		internal override float Distance(Vector3 p)
-		{
-			Vector3 l = Vector3.Scale(transform.InverseTransformPoint(p) - center, transform.lossyScale);
-			Vector3 h = Vector3.Scale(size, transform.lossyScale) * 0.5f, d = Vector3.zero;
-			for (int i = 0; i < 3; i++) d[i] = Mathf.Max(0, Mathf.Abs(l[i]) - Mathf.Abs(h[i]));
-			return d.magnitude;
-		}
-		internal override bool Raycast(Ray ray, float max, out float distance)
-		{
-			Vector3 o = transform.InverseTransformPoint(ray.origin) - center;
-			Vector3 d = Quaternion.Inverse(transform.rotation) * ray.direction;
-			Vector3 s = transform.lossyScale;
-			float near = 0, far = max;
-			for (int i = 0; i < 3; i++)
-			{
-				float half = size[i] * 0.5f, scale = Mathf.Abs(s[i]) > 0 ? Mathf.Abs(s[i]) : 1;
-				float oi = o[i] * scale, di = d[i], hi = half * scale;
-				if (Mathf.Abs(di) < 1e-6f) { if (Mathf.Abs(oi) > hi) { distance = 0; return false; } continue; }
-				float t1 = (-hi - oi) / di, t2 = (hi - oi) / di;
-				near = Mathf.Max(near, Mathf.Min(t1, t2));
-				far = Mathf.Min(far, Mathf.Max(t1, t2));
-			}
-			distance = near;
-			return near <= far;
-		}
-	}
-
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public float distance;
-		public Vector3 point;
-		public Transform transform { get { return collider ? collider.transform : null; } }
 	}
 
-	// Against the box and sphere colliders of active objects, with layer masks.
+	// Against the sphere colliders of active objects, with layer masks.
 	public static class Physics
 	{
 		static IEnumerable<Collider> Colliders(int mask)
@@ -250,16 +205,9 @@ namespace UnityEngine
 			Ray ray = new Ray(origin, direction);
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in Colliders(layerMask))
-				if (c.Raycast(ray, distance, out float d))
-					hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) });
+				if (c.Raycast(ray, distance, out _))
+					hits.Add(new RaycastHit { collider = c });
 			return hits.ToArray();
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
-		{
-			hit = new RaycastHit { distance = float.PositiveInfinity };
-			foreach (RaycastHit h in RaycastAll(origin, direction, distance, layerMask))
-				if (h.distance < hit.distance) hit = h;
-			return hit.collider != null;
 		}
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{
@@ -294,17 +242,15 @@ namespace UnityEngine
 		public string text = "";
 		public Font font;
 		public Material material = new Material();
-		public Vector2 pixelOffset;
 	}
 
 	// Perspective or orthographic; screen points are pixels from the bottom left, z the distance
 	// along the camera's forward axis.
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, depth, orthographicSize = 5f;
 		public bool orthographic;
 		public Color backgroundColor = Color.black;
-		public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public static Camera main
 		{
@@ -334,14 +280,8 @@ namespace UnityEngine
 		}
 	}
 
-	public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
-
 	public static class RenderSettings
 	{
 		public static bool fog;
-		public static Color fogColor = Color.gray;
-		public static float fogDensity = 0.01f, fogStartDistance, fogEndDistance = 300f;
-		public static FogMode fogMode = FogMode.ExponentialSquared;
-		public static Color ambientLight = Color.gray;
 	}
 }

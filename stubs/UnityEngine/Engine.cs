@@ -1,6 +1,6 @@
 // Stand-in for the engine player's loop: the build list, scene loading with deferred Awake, the
 // messages by name, coroutines, destruction at the end of the frame. This is also the driving API
-// of the host and the tests (SetBuildList, LoadLevel, Frame, GuiItems, Errors).
+// of the host and the tests (SetBuildList, LoadLevel, Frame, GuiItems).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,12 +23,9 @@ namespace UnityEngine
 		public static bool QuitRequested;
 		public static int LoadedLevel;
 		public static int FrameCount;
-		// Exceptions that scripts threw: the engine logs them and goes on.
-		public static readonly List<Exception> Errors = new List<Exception>();
 		public static readonly List<GuiItem> GuiItems = new List<GuiItem>();
 
 		public static int LevelCount { get { return s_build_list.Count; } }
-		public static bool InSetup { get { return s_setup_added != null; } }
 		public static void SetBuildList(IList<Action> scenes) { s_build_list = scenes; }
 
 		internal static GameObject[] Objects { get { return s_objects.ToArray(); } }
@@ -43,7 +40,6 @@ namespace UnityEngine
 			s_pending_level = -1;
 			QuitRequested = false;
 			FrameCount = 0;
-			Errors.Clear();
 			GuiItems.Clear();
 			Time.Reset();
 			Input.Reset();
@@ -194,7 +190,6 @@ namespace UnityEngine
 
 		internal static void LogException(Exception e)
 		{
-			Errors.Add(e);
 			Debug.LogError(e.ToString());
 		}
 
@@ -222,12 +217,6 @@ namespace UnityEngine
 			s_coroutines.Add(co);
 			Advance(co);
 			return co;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Coroutine co in s_coroutines)
-				if (co.m_owner == owner) co.m_done = true;
 		}
 
 		static void RunCoroutines()

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8, Used = 12, Ignore = 11 }
+	public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, Repaint = 7, Used = 12, Ignore = 11 }
 
 	public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
 
@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static Event current = new Event();
 		public EventType type = EventType.Ignore;
 		public Vector2 mousePosition;
-		public int button;
 		public void Use() { type = EventType.Used; }
 	}
 
@@ -23,7 +22,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Texture image;
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
 		public GUIContent(Texture image) { this.image = image; }
 		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
@@ -58,7 +56,6 @@ namespace UnityEngine
 		static RectOffset Copy(RectOffset o) { return new RectOffset { left = o.left, right = o.right, top = o.top, bottom = o.bottom }; }
 
 		public static implicit operator GUIStyle(string name) { return GUI.skin.GetStyle(name); }
-		public static GUIStyle none { get { return new GUIStyle(); } }
 	}
 
 	public class GUISkin : Object
@@ -90,10 +87,9 @@ namespace UnityEngine
 		static readonly Stack<Vector2> s_scroll = new Stack<Vector2>();
 
 		public static GUISkin skin { get { return s_skin ? s_skin : s_default_skin; } set { s_skin = value; } }
-		public static Color color = Color.white, contentColor = Color.white, backgroundColor = Color.white;
+		public static Color color = Color.white, contentColor = Color.white;
 		public static bool enabled = true;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
-		public static int depth;
 
 		internal static void Reset() { BeginPass(EventType.Ignore); }
 		internal static void BeginPass(EventType type)
@@ -102,7 +98,7 @@ namespace UnityEngine
 			s_skin = null;
 			Event.current.type = type;
 			Event.current.mousePosition = Input.GuiMousePosition;
-			color = contentColor = backgroundColor = Color.white;
+			color = contentColor = Color.white;
 			enabled = true;
 			matrix = Matrix4x4.identity;
 			s_scroll.Clear();
@@ -143,22 +139,12 @@ namespace UnityEngine
 
 		public static void Label(Rect r, string text) { Label(r, text, skin.label); }
 		public static void Label(Rect r, string text, GUIStyle style) { Record("Label", r, text, style); }
-		public static void Label(Rect r, Texture image) { Label(r, new GUIContent(image), skin.label); }
-		public static void Label(Rect r, Texture image, GUIStyle style) { Label(r, new GUIContent(image), style); }
-		public static void Label(Rect r, GUIContent content) { Label(r, content, skin.label); }
-		public static void Label(Rect r, GUIContent content, GUIStyle style) { Record("Label", r, content.Describe(), style); }
 
-		public static void Box(Rect r, string text) { Box(r, text, skin.box); }
 		public static void Box(Rect r, string text, GUIStyle style) { Record("Box", r, text, style); }
-		public static void Box(Rect r, Texture image) { Box(r, image, skin.box); }
-		public static void Box(Rect r, Texture image, GUIStyle style) { Record("Box", r, image ? image.name : "", style); }
-		public static void Box(Rect r, GUIContent content, GUIStyle style) { Record("Box", r, content.Describe(), style); }
 
 		public static bool Button(Rect r, string text) { return Button(r, new GUIContent(text), skin.button); }
 		public static bool Button(Rect r, string text, GUIStyle style) { return Button(r, new GUIContent(text), style); }
-		public static bool Button(Rect r, Texture image) { return Button(r, new GUIContent(image), skin.button); }
 		public static bool Button(Rect r, Texture image, GUIStyle style) { return Button(r, new GUIContent(image), style); }
-		public static bool Button(Rect r, GUIContent content) { return Button(r, content, skin.button); }
 		public static bool Button(Rect r, GUIContent content, GUIStyle style)
 		{
 			Record("Button", r, content.Describe(), style);
@@ -166,7 +152,6 @@ namespace UnityEngine
 		}
 
 		public static bool Toggle(Rect r, bool value, string text) { return Toggle(r, value, new GUIContent(text), skin.toggle); }
-		public static bool Toggle(Rect r, bool value, string text, GUIStyle style) { return Toggle(r, value, new GUIContent(text), style); }
 		public static bool Toggle(Rect r, bool value, GUIContent content, GUIStyle style)
 		{
 			Record(value ? "Toggle[x]" : "Toggle[ ]", r, content.Describe(), style);
@@ -187,7 +172,6 @@ namespace UnityEngine
 		}
 
 		public static void DrawTexture(Rect r, Texture image) { DrawTexture(r, image, ScaleMode.StretchToFill, true, 0); }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { DrawTexture(r, image, mode, true, 0); }
 		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { DrawTexture(r, image, mode, alphaBlend, 0); }
 		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend, float imageAspect)
 		{

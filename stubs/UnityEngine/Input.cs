@@ -7,15 +7,10 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Pause = 19, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53,
-		A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108,
-		M = 109, N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119,
-		X = 120, Y = 121, Z = 122, Delete = 127,
+		Return = 13, Pause = 19, Escape = 27, Space = 32, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52,
+		A = 97, D = 100, P = 112, Q = 113, S = 115, W = 119,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306,
-		Menu = 319, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325,
-		JoystickButton0 = 330, JoystickButton1 = 331, JoystickButton2 = 332, JoystickButton3 = 333
+		Menu = 319, Mouse0 = 323, Mouse1 = 324
 	}
 
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
@@ -23,9 +18,8 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public static class Input
@@ -38,7 +32,7 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return s_mouse; } }
 		public static Vector3 acceleration { get { return s_acceleration; } }
 
-		// Driving API: a key or mouse button (Mouse0..2) held or let go; a press that starts and ends
+		// Driving API: a key or mouse button (Mouse0, Mouse1) held or let go; a press that starts and ends
 		// between two frames still counts as one press.
 		public static void SetKey(KeyCode key, bool down)
 		{
@@ -95,7 +89,6 @@ namespace UnityEngine
 				default: return 0f;
 			}
 		}
-		public static float GetAxis(string name) { return GetAxisRaw(name); }
 		static float Axis(KeyCode a, KeyCode b) { return GetKey(a) || GetKey(b) ? 1f : 0f; }
 
 		static bool TouchPlatform
@@ -109,13 +102,10 @@ namespace UnityEngine
 			return new Touch
 			{
 				fingerId = 0,
-				tapCount = 1,
 				position = new Vector2(s_mouse.x, s_mouse.y),
-				deltaPosition = new Vector2(s_mouse.x - s_prev_mouse.x, s_mouse.y - s_prev_mouse.y),
 				phase = GetMouseButtonDown(0) ? TouchPhase.Began : GetMouseButtonUp(0) ? TouchPhase.Ended :
 					s_mouse != s_prev_mouse ? TouchPhase.Moved : TouchPhase.Stationary
 			};
 		}
-		public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
 	}
 }

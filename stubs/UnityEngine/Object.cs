@@ -8,22 +8,12 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int s_next_id;
 		internal bool m_destroyed;
 		string m_name;
-		int m_id = ++s_next_id;
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
-		public int GetInstanceID() { return m_id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public override bool Equals(object o) { return o is Object other ? this == other : o == null && !this; }
-		public override int GetHashCode() { return m_id; }
-		internal Object MemberwiseCopy()
-		{
-			Object copy = (Object)MemberwiseClone();
-			copy.m_id = ++s_next_id;
-			return copy;
-		}
+		internal Object MemberwiseCopy() { return (Object)MemberwiseClone(); }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
@@ -38,24 +28,17 @@ namespace UnityEngine
 		// Destroyed at the end of the frame (or after t seconds of game time), as the engine does.
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) Engine.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
 			if (go) go.transform.root.gameObject.m_keep_on_load = true;
 		}
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Engine.Clone(original, position, rotation);
 		}
 
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> list = new List<Object>();
@@ -65,7 +48,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum SendMessageOptions { DontRequireReceiver = 1 }
 
 	public class GameObject : Object
 	{
@@ -75,7 +58,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -85,7 +67,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)m_components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
@@ -100,9 +81,7 @@ namespace UnityEngine
 				if (value) Engine.OnActivated(this);
 			}
 		}
-		public bool activeSelf { get { return m_active; } }
 		public bool activeInHierarchy { get { return m_active && !m_destroyed; } }
-		public void SetActive(bool value) { active = value; }
 		public void SetActiveRecursively(bool state)
 		{
 			foreach (Transform t in transform.SelfAndDescendants()) t.gameObject.active = state;
@@ -155,7 +134,6 @@ namespace UnityEngine
 		{
 			Engine.SendMessage(this, methodName, value, true);
 		}
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName); }
 
 		public static GameObject Find(string name)
 		{
@@ -178,24 +156,17 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_game_object; } }
 		public Transform transform { get { return m_game_object.transform; } }
 		public override string name { get { return m_game_object.name; } set { m_game_object.name = value; } }
-		public string tag { get { return m_game_object.tag; } set { m_game_object.tag = value; } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public Component GetComponent(Type type) { return m_game_object.GetComponent(type); }
-		public Component GetComponent(string type) { return m_game_object.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_game_object.GetComponent<T>(); }
 		public Component GetComponentInChildren(Type type) { return m_game_object.GetComponentInChildren(type); }
 		public Component[] GetComponentsInChildren(Type type) { return m_game_object.GetComponentsInChildren(type); }
 		public void SendMessage(string methodName) { m_game_object.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_game_object.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			m_game_object.SendMessage(methodName, value, options);
@@ -231,9 +202,7 @@ namespace UnityEngine
 		}
 		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
 		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
-		public Transform Find(string name) { return m_children.Find(c => c.name == name); }
 		internal List<Transform> Children { get { return m_children; } }
 		internal IEnumerable<Transform> SelfAndDescendants()
 		{
@@ -264,7 +233,6 @@ namespace UnityEngine
 		}
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -274,7 +242,5 @@ namespace UnityEngine
 			return new Vector3(s.x != 0 ? l.x / s.x : 0, s.y != 0 ? l.y / s.y : 0, s.z != 0 ? l.z / s.z : 0);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public void Translate(Vector3 d) { localPosition += localRotation * d; }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 	}
 }
