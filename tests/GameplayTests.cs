@@ -196,15 +196,20 @@ public class GameplayTests : TestScene
 		Assert.Equal(2, PlayerPrefs.GetInt("player_lifes_cnt"));
 		Assert.Equal(1f, Time.timeScale);
 
+		// Exit, confirmed: the checkpoint keeps its level and rolls the score back to the last level end.
 		PlayerPrefs.SetInt("player_lifes_cnt", 1);
+		PlayerPrefs.SetInt("level_ix", 6);
+		PlayerPrefs.SetInt("player_score_level_end", 300);
 		Fly();
 		Hit(400);
 		Driver.Wait(3.1f);
-		Driver.Click(160, 440);	// exit, confirmed
+		Driver.Click(160, 440);
 		Assert.True(Go("GameOver"));
 		Driver.Click(73, 343);
 		Driver.Frames(1);
 		Assert.Equal(2, Engine.LoadedLevel);
+		Assert.Equal(300, PlayerPrefs.GetInt("player_score"));
+		Assert.Equal(6, globals.LoadCheckpointLevelIndex(eGameMode.GM_ARCADE));
 	}
 
 	[Fact]
@@ -233,17 +238,13 @@ public class GameplayTests : TestScene
 		// Bought double coins count twice.
 		ShopRennetixData doubled = BillingSystem.GetBillingData(BillingSystem.BIT_DOUBLE_COINS);
 		doubled.bought = true;
-		try
-		{
-			Fly();
-			Driver.Frames(1);
-			bonuses = BonusParticler.s_instance;
-			bonuses.EmitBonusParticle(eBonusType.BONUS_COIN_100, Pos);
-			Driver.Frames(1);
-			Assert.Equal("200", P.gui_coins.text);
-			Assert.True(Go("pick_up_double_9"));
-		}
-		finally { doubled.bought = false; }
+		Fly();
+		Driver.Frames(1);
+		bonuses = BonusParticler.s_instance;
+		bonuses.EmitBonusParticle(eBonusType.BONUS_COIN_100, Pos);
+		Driver.Frames(1);
+		Assert.Equal("200", P.gui_coins.text);
+		Assert.True(Go("pick_up_double_9"));
 	}
 
 	[Fact]

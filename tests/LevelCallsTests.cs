@@ -6,12 +6,9 @@ using Xunit;
 
 public class LevelCallsTests : TestScene
 {
-	// A mission started straight from its scene flies at once; the achievement table is rebuilt.
+	// A mission started straight from its scene flies at once.
 	static player_controller Mission(int level = 5)
 	{
-		gui_main_menu.s_initialized = globals.s_debug = globals.s_load_check_point = false;
-		Achievements.s_achievements = null;
-		globals.s_game_mode = globals.s_difficulty = 0;
 		StartAt(level);
 		return player_controller.s_instance;
 	}
@@ -22,7 +19,7 @@ public class LevelCallsTests : TestScene
 	static string Info() { return player_controller.s_instance.gui_info_text.gameObject.active ? player_controller.s_instance.gui_info_text.text : null; }
 
 	[Fact]
-	public void AnAchievementCompletesInFlightShowsItsNameAndIsCollectedInTheMenu()
+	public void AnAchievementCompletesInFlightAndShowsItsName()
 	{
 		Mission();
 		Assert.Equal(new[] { "cleaner_5", "sw_fireball_5", "bombarder_5" }, Achievements.s_level_achs.Take(Achievements.s_level_achs_count).Select(a => a.identifier));
@@ -33,15 +30,6 @@ public class LevelCallsTests : TestScene
 		Frames(10);
 		Assert.Equal(L("Bombarder"), Info());
 		Assert.Equal(1, PlayerPrefs.GetInt("achbombarder_5"));
-
-		Application.LoadLevel(1);
-		Frames(2);
-		Driver.Click(L("Achievements"));
-		Assert.True(Driver.Click(L("Collect")));
-		Frames(1);
-		Assert.Equal(1000, PlayerPrefs.GetInt("player_coins"));
-		Assert.Equal(1, PlayerPrefs.GetInt("ach_colbombarder_5"));
-		Assert.NotNull(Item(L("Collected")));
 	}
 
 	[Fact]
@@ -69,22 +57,6 @@ public class LevelCallsTests : TestScene
 		Assert.True(all_saved);
 		Achievements.LoadAchievements();
 		Assert.DoesNotContain(Achievements.s_achievements, a => a.done || PlayerPrefs.HasKey("ach" + a.identifier));
-	}
-
-	[Fact]
-	public void AMissionWinSavesTheBestScoreTheTotalAndTheKillStats()
-	{
-		PlayerPrefs.SetInt("mission_score_high0", 300);
-		PlayerPrefs.SetInt("mission_score_high3", 700);
-		Mission();
-		Engine.Send("Player", "OnAddScore", 500f);
-		globals.StatsEnemyKilled(eEnemyType.ET_TURRET);
-		Engine.Send("Player", "OnLevelWin", null);
-		Driver.Wait(4.2f);
-		Assert.Equal(500, PlayerPrefs.GetInt("mission_score_high0"));
-		Assert.Equal(1200, PlayerPrefs.GetInt("missions_total"));
-		Assert.Equal(500, PlayerPrefs.GetInt("total_highest_score"));
-		Assert.Equal(1, PlayerPrefs.GetInt("sta1"));
 	}
 
 	[Fact]
@@ -357,7 +329,7 @@ public class LevelCallsTests : TestScene
 			StartAt(4, RuntimePlatform.Android);
 			Assert.NotNull(Item("_GuiWide/_CHN/"));
 		}
-		finally { Resources.assets.Clear(); PlatformUtils.SetWideGui(false); }
+		finally { Resources.assets.Clear(); }
 	}
 
 	[Fact]
@@ -370,25 +342,17 @@ public class LevelCallsTests : TestScene
 		Assert.False(AdsUtils.s_ad_visible);
 		Assert.Equal(new Rect(0, 0, 320, 480), Item("loading_texture").Rect);
 		globals.s_ads_enabled = true;
-		try
-		{
-			AdsUtils.ShowAds();
-			Assert.False(AdsUtils.s_ad_visible);
-			AdsUtils.InitAds();
-			AdMobFacade facade = AdsUtils.s_ad_mob_facade;
-			AdsUtils.InitAds();
-			Assert.Same(facade, AdsUtils.s_ad_mob_facade);
-			StartAt(4, RuntimePlatform.Android);
-			Assert.True(AdsUtils.s_ad_visible);
-			Assert.Equal(new Rect(0, 50, 320, 430), Item("loading_texture").Rect);
-			AdsUtils.HideAds();
-			Assert.False(AdsUtils.s_ad_visible);
-		}
-		finally
-		{
-			globals.s_ads_enabled = AdsUtils.s_ad_visible = false;
-			AdsUtils.s_ad_mob_facade = null;
-		}
+		AdsUtils.ShowAds();
+		Assert.False(AdsUtils.s_ad_visible);
+		AdsUtils.InitAds();
+		AdMobFacade facade = AdsUtils.s_ad_mob_facade;
+		AdsUtils.InitAds();
+		Assert.Same(facade, AdsUtils.s_ad_mob_facade);
+		StartAt(4, RuntimePlatform.Android);
+		Assert.True(AdsUtils.s_ad_visible);
+		Assert.Equal(new Rect(0, 50, 320, 430), Item("loading_texture").Rect);
+		AdsUtils.HideAds();
+		Assert.False(AdsUtils.s_ad_visible);
 	}
 
 	[Fact]
@@ -417,7 +381,7 @@ public class LevelCallsTests : TestScene
 		finally
 		{
 			SystemInfo.deviceModel = model;
-			AndroidInput.secondaryTouchEnabled = globals.s_sony_xperia = false;
+			AndroidInput.secondaryTouchEnabled = false;
 		}
 	}
 

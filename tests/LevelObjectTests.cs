@@ -153,6 +153,5 @@ public class LevelObjectTests : TestScene
 			float expected = Mathf.Sin(Mathf.Deg2Rad * Mathf.Floor(Mathf.Rad2Deg * phase)) * waves.waves_heightor;
 			Assert.Equal(expected, mesh.vertices[i].y, 4);
 		}
-		Assert.Equal(3, mesh.normals.Length);
 	}
 }

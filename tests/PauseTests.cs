@@ -1,5 +1,5 @@
-// Jobs 11-16: the pause menu, the shop and its tutorial, the full-version offer, billing and the
-// checkpoints, in a mission as the host plays it.
+// Jobs 11-16: the pause menu with its settings page, the shop and its tutorial, the full-version
+// offer, billing and the checkpoints, in a mission as the host plays it.
 using System;
 using System.IO;
 using System.Linq;
@@ -12,10 +12,6 @@ public class PauseTests : TestScene
 	static player_controller Fly(RuntimePlatform platform = RuntimePlatform.WindowsPlayer, int plane = 0)
 	{
 		player_controller.s_plane_model_ix = plane;
-		gui_main_menu.s_initialized = false;
-		globals.s_load_check_point = false;
-		BillingSystem.ClearBilling();
-		BillingSystem.LoadPlayerPrefsAll();
 		StartAt(5, platform);
 		Frames(30);
 		return player_controller.s_instance;
@@ -51,10 +47,15 @@ public class PauseTests : TestScene
 		Assert.All(mine, a => Assert.True(Shows(T(a.text_1)), a.text_1));
 
 		Click(T("Settings"));
-		Click(TextsLibrary.LocalizeText("High"));
-		Assert.True(Shows(TextsLibrary.LocalizeText("Low")));
-		Assert.Equal(0, PlayerPrefs.GetInt("graphic_quality"));
+		Click(T("High"));
+		Assert.True(Shows(T("Low")));
+		Assert.Equal(0, PlayerPrefs.GetInt("graphic_quality", 1));
+		GuiItem music = Engine.GuiItems.Where(i => i.Kind == "Slider").ElementAt(2);
+		Tap(music.Rect.x + music.Rect.width / 4, music.Rect.y + 10);
+		Assert.Equal(0.25f, PlayerPrefs.GetFloat("music_volume"), 2);
+		Assert.Equal(0.25f, gui_settings.GetMusic().volume, 2);
 		Click(T("Back"));
+		Assert.False(Shows(T("Music")));
 		Click(T("Resume"), 20);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Shows(T("Resume")));
@@ -145,6 +146,7 @@ public class PauseTests : TestScene
 		Click("Buy", 20);
 		Assert.Equal(3, player.lifes_cnt);
 		Assert.Equal(3, PlayerPrefs.GetInt("player_lifes_cnt"));
+		BillingSystem.LoadPlayerPrefsAll();
 		Assert.True(BillingSystem.IsBought(BillingSystem.BIT_UNLOCK_FULL_GAME));
 		Assert.Equal(1f, Time.timeScale);
 
@@ -157,7 +159,6 @@ public class PauseTests : TestScene
 	[Fact]
 	public void BillingOnAndroidGoesThroughTheCarrierAndGrantsNothingUnpaid()
 	{
-		BillingSystem.s_initialized = false;
 		Fly(RuntimePlatform.Android);
 		OpenShop();
 		Click(T("Recharge"));
@@ -190,7 +191,7 @@ public class PauseTests : TestScene
 	}
 
 	[Fact]
-	public void CheckpointsSaveMidLevelAndAtTheEndAndRollBackAfterGameOver()
+	public void CheckpointsSaveMidLevelAndAtTheEndAndLoad()
 	{
 		player_controller player = Fly();
 		player.OnAddScore(300);
@@ -207,20 +208,11 @@ public class PauseTests : TestScene
 		Assert.InRange(Camera.main.transform.position.z, z, z + 2);
 		Assert.Equal(300, player_controller.s_player_score);
 
-		Engine.Send("Player", "OnLevelWin", null);
-		Frames(150);
-		Assert.Equal(7, Engine.LoadedLevel);
+		player_controller.SaveCheckpointStatic(true);
+		Frames(1);
 		Assert.Equal(6, globals.LoadCheckpointLevelIndex(eGameMode.GM_ARCADE));
+		Assert.Equal(300, PlayerPrefs.GetInt("player_score_level_end"));
 		Assert.False(PlayerPrefs.HasKey("camera_pos_z"));
-
-		player_controller.s_instance.OnAddScore(200);
-		Engine.Send("Player", "OnDamage", 1000f);
-		Frames(120);
-		Tap(160, 440);
-		Tap(73, 343, 60);
-		Assert.Equal(globals.s_gameover_level_ix, Engine.LoadedLevel);
-		Assert.Equal(300, PlayerPrefs.GetInt("player_score"));
-		Assert.Equal(6, globals.LoadCheckpointLevelIndex(eGameMode.GM_ARCADE));
 
 		globals.ClearCheckpoint(eGameMode.GM_ARCADE);
 		Assert.Equal(-1, globals.LoadCheckpointLevelIndex(eGameMode.GM_ARCADE));

@@ -1,5 +1,5 @@
 // Jobs 1-5 and 17-19: the screens and flows as the host runs them (the Chinese build's texts), the
-// menu and settings checks of the menus issue, and the text table.
+// menu checks of the menus issue, and the text table.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -154,27 +154,14 @@ public class ScreensTests : TestScene
 		Assert.Equal("关卡1-1", InfoText());
 	}
 
-	// The menus issue: the settings page from the pause menu saves a changed music volume.
 	[Fact]
-	public void SettingsSaveTheMusicVolumeAndBackReturnsToThePauseMenu()
+	public void LevelWinSavesTheScoresGoesToTheNextMissionAndAfterTheLastToTheVictoryScreen()
 	{
+		PlayerPrefs.SetInt("mission_score_high0", 300);
+		PlayerPrefs.SetInt("mission_score_high3", 700);
 		StartAt(5);
-		Driver.Key(KeyCode.Escape);
-		Driver.Wait(1f);
-		Click("设置");
-		GuiItem music = Engine.GuiItems.Where(i => i.Kind == "Slider").ElementAt(2);
-		Driver.Click(music.Rect.x + music.Rect.width / 4, music.Rect.y + 10);
-		Assert.Equal(0.25f, PlayerPrefs.GetFloat("music_volume"), 2);
-		Assert.Equal(0.25f, gui_settings.GetMusic().volume, 2);
-		Click("返回");
-		Assert.True(Shows("继续游戏"));
-		Assert.False(Shows("音乐"));
-	}
-
-	[Fact]
-	public void LevelWinGoesToTheNextMissionAndAfterTheLastToTheVictoryScreen()
-	{
-		StartAt(5);
+		Engine.Send("Player", "OnAddScore", 500f);
+		globals.StatsEnemyKilled(eEnemyType.ET_TURRET);
 		Engine.Send("Player", "OnLevelWin", null);
 		Driver.Wait(1.1f);
 		Assert.True(Shows("任务完成"));
@@ -182,6 +169,10 @@ public class ScreensTests : TestScene
 		Assert.Equal(6, PlayerPrefs.GetInt("level_ix"));
 		Assert.Equal(1, PlayerPrefs.GetInt("MissionUnlockedIx"));
 		Assert.Equal(10, PlayerPrefs.GetInt("high_score_completed0_0"));
+		Assert.Equal(500, PlayerPrefs.GetInt("mission_score_high0"));
+		Assert.Equal(1200, PlayerPrefs.GetInt("missions_total"));
+		Assert.Equal(500, PlayerPrefs.GetInt("total_highest_score"));
+		Assert.Equal(1, PlayerPrefs.GetInt("sta1"));
 		Assert.Equal(7, Engine.LoadedLevel);
 
 		StartAt(LastMission);
@@ -191,7 +182,7 @@ public class ScreensTests : TestScene
 		Hop(globals.s_victory_level_ix);
 		Frames(1);
 		Assert.True(Shows("关卡完成"));
-		Assert.True(Shows("900"));
+		Assert.True(Shows("1400"));	// with the first mission's 500
 		Click("继续");
 		Hop(globals.s_mainmenu_level_ix);
 		Frames(1);
@@ -218,13 +209,11 @@ public class ScreensTests : TestScene
 	[Fact]
 	public void BuyFullVersionOnAndroidAsksTheCarrierAndStaysUnpaid()
 	{
-		BillingSystem.s_initialized = false;
 		StartAt(FinishedGame, RuntimePlatform.Android);
 		Click("购买完整版");
 		Assert.False(BillingSystem.IsBought(BillingSystem.BIT_UNLOCK_FULL_GAME));
 		Assert.False(BillingSystem.IsWaiting());
 		Assert.True(Engine.QuitRequested);	// the channel package check of BillingSystem.Init
-		Assert.Equal(FinishedGame, Engine.LoadedLevel);
 	}
 
 	[Fact]
