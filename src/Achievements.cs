@@ -482,6 +482,10 @@ public class Achievements : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
+        if (s_achievements == null)
+        {
+            return;
+        }
         AchievementMy achievementMy = null;
         for (int i = 0; i < Extensions.get_length(s_achievements); i++)
         {

@@ -278,7 +278,7 @@ public class BonusManager : MonoBehaviour
                     bonus_value = Mathf.Min(coin_value_200 + 1, ground_coins_cnt);
                     var ctr = 2;
                     if (bonus_value >= coin_value_200 * 1)
-                        ctr = 5;
+                        ctr = 7;
                     else if (bonus_value >= coin_value_100 * 1)
                         ctr = 5;
                     else if (bonus_value >= coin_value_50 * 1)

@@ -27,6 +27,7 @@ public class PositionLerpCr : MonoBehaviour
 		// without a jump.
 		start_pos = animated_object.position;
 		end_pos = transform.position;		
+		StopCoroutine ("LerpPosition");
 		StartCoroutine ("LerpPosition");
 	}
 
@@ -35,6 +36,7 @@ public class PositionLerpCr : MonoBehaviour
 		anim_time = 0;
 		end_pos = default_start_pos;
 		start_pos = animated_object.position;
+		StopCoroutine ("LerpPosition");
 		StartCoroutine ("LerpPosition");
 	}
 
@@ -46,6 +48,7 @@ public class PositionLerpCr : MonoBehaviour
 			anim_time += Time.deltaTime;
 			yield return null;
 		}
+		animated_object.position = end_pos;
 	}
 
 

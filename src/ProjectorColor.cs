@@ -7,6 +7,8 @@ public class ProjectorColor : MonoBehaviour
 	public Color dest_color = Color.black;
 	public float lerp_time = 1.0f;
 	public bool auto_deactivate = false;
+	
+	Material m_material_copy;
 
 	public IEnumerator ProjectorLerpColor()
 	{
@@ -18,8 +20,10 @@ public class ProjectorColor : MonoBehaviour
 		float w_lerp_timer = lerp_time;
 		Color start_color = projector.material.color;
 		
-		// Edits go to a copy, so the shared material keeps its colour.
-		projector.material = new Material(projector.material);
+		// Edits go to a copy, so the shared material keeps its colour. The copy is made once and
+		// reused by later fades.
+		if(projector.material != m_material_copy)
+			projector.material = m_material_copy = new Material(projector.material);
 		
 		while(w_lerp_timer > 0)
 		{

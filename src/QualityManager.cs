@@ -24,11 +24,12 @@ public class QualityManager : MonoBehaviour
 		if(quality_list.Length == 0)
 			return;
 		
-		QualityPlatform w_platform = QualityPlatform.PC_Mac;
+		QualityPlatform w_platform = Application.isEditor ? editor_platform : QualityPlatform.PC_Mac;
 		
 		for(int i = 0; i < quality_list.Length; i++)
 		{
-			// Only the first PC_Mac entry is applied; the break skips later matches.
+			// Only the first entry for the platform (editor_platform in the editor, else PC_Mac) is
+			// applied; the break skips later matches.
 			// RenderSettingsMy on this object is optional.
 			if(quality_list[i].platform_type == w_platform)
 			{

@@ -199,6 +199,7 @@ public class globals : MonoBehaviour
 		// Extra enemy bullets grow with difficulty but are capped at 4.
 		s_diff_enemy_bullets_cnt_add = Mathf.Min(difficulty_level, 4);
 		s_destroyed_enemies_count = 0;
+		s_spawned_enemies_count = 0;
 		s_game_mode_save_data.score_high = 0;
 		s_game_mode_save_data.kill_percentage_high = 0;
 		s_mission_score = 0;

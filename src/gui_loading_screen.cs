@@ -69,7 +69,7 @@ public class gui_loading_screen : MonoBehaviour
             // first index 3, loaded level 7 gives mission 2; out-of-range indices keep the blank
             // name.
             int mission_ix = (Application.loadedLevel - globals.s_first_mission_level_ix) / 2;
-            if (mission_ix >= 0 && mission_ix < RuntimeServices.GetDynamicLength(globals.s_mission_info_list))
+            if (Application.loadedLevel >= globals.s_first_mission_level_ix && mission_ix < RuntimeServices.GetDynamicLength(globals.s_mission_info_list))
 			{
                 m_mission_name = globals.GetMissionName(mission_ix);
 			}

@@ -29,9 +29,9 @@ public class mesh_waves : MonoBehaviour
 		Vector3[] normals = mm.normals;
 
 		for (int ii=0; ii<vertices.Length; ii++) {
-			// Each vertex phase is offset by 2 radians per index. The phase is wrapped to [0, 2π)
-			// and then floored to degrees, giving 0..359 inside the table.
-			vertices[ii].y = sin_table[ (int)Mathf.Floor( Mathf.Rad2Deg*Mathf.Repeat(waves_speedor*Time.time+ii*2, 2.0f*Mathf.PI))]*waves_heightor;
+			// Each vertex phase is offset by 2 radians per index. The phase is wrapped to [0, 2π]
+			// and then floored to degrees; the full period's 360 wraps to 0, inside the table.
+			vertices[ii].y = sin_table[ (int)Mathf.Floor( Mathf.Rad2Deg*Mathf.Repeat(waves_speedor*Time.time+ii*2, 2.0f*Mathf.PI)) % 360]*waves_heightor;
 		}
 
 		mm.vertices = vertices;

@@ -57,6 +57,13 @@ public class LevelCallsTests : TestScene
 		Assert.True(all_saved);
 		Achievements.LoadAchievements();
 		Assert.DoesNotContain(Achievements.s_achievements, a => a.done || PlayerPrefs.HasKey("ach" + a.identifier));
+
+		// Switched off, a first instance builds no table and its Start has nothing to localize.
+		globals.s_use_achievements = false;
+		Achievements.s_achievements = null;
+		Achievements.s_instance = null;
+		new GameObject("no achievements").AddComponent<Achievements>().Start();
+		Assert.Null(Achievements.s_achievements);
 	}
 
 	[Fact]
@@ -88,6 +95,11 @@ public class LevelCallsTests : TestScene
 		Assert.Equal(new[] { 1, 1, 2 }, new[] { 27, 28, 29 }.Select(i => globals.s_stats_killed[i]));
 		Assert.Equal(3, globals.s_spawned_enemies_count);
 		Assert.Equal(4, PlayerPrefs.GetInt("sts1_surv"));
+		// The next survival mission counts its own spawns, as it does its kills.
+		Mission(7);
+		globals.StatsEnemySpawned(eEnemyType.ET_TURRET);
+		globals.s_destroyed_enemies_count = 1;
+		Assert.Equal(100, globals.GetKillPercentage());
 
 		globals.s_difficulty = 4;
 		Assert.Equal("mission_score_high_surv_medium2", globals.GetScoreID(2));
@@ -257,6 +269,12 @@ public class LevelCallsTests : TestScene
 		manager.quality_list[1] = page.info;
 		manager.ApplyQuality();
 		Assert.False(RenderSettings.fog);
+		// In the editor the entry for editor_platform is applied instead.
+		Application.platform = RuntimePlatform.WindowsEditor;
+		manager.editor_platform = QualityPlatform.iPad1;
+		manager.quality_list[0].use_fog = true;
+		manager.ApplyQuality();
+		Assert.True(RenderSettings.fog);
 	}
 
 	[Fact]

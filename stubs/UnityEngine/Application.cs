@@ -17,7 +17,7 @@ namespace UnityEngine
 	{
 		// Set by the host; a desktop player by default.
 		public static RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
-		public static bool isEditor { get { return false; } }
+		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
 		public static int loadedLevel { get { return Engine.LoadedLevel; } }
 		public static int levelCount { get { return Engine.LevelCount; } }
 		public static void LoadLevel(int index) { Engine.RequestLevel(index); }

@@ -219,6 +219,12 @@ namespace UnityEngine
 			return co;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner, string method)
+		{
+			foreach (Coroutine co in s_coroutines)
+				if (co.m_owner == owner && co.m_method == method) co.m_done = true;
+		}
+
 		static void RunCoroutines()
 		{
 			foreach (Coroutine co in s_coroutines.ToArray())

@@ -25,8 +25,12 @@ namespace UnityEngine
 		{
 			MethodInfo m = Engine.FindMessage(GetType(), methodName);
 			object r = m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-			return StartCoroutine((IEnumerator)r);
+			Coroutine co = StartCoroutine((IEnumerator)r);
+			co.m_method = methodName;
+			return co;
 		}
+		// Stops what StartCoroutine(string) started under that name on this script.
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -42,6 +46,7 @@ namespace UnityEngine
 		internal float m_until;
 		internal int m_frame;
 		internal bool m_done;
+		internal string m_method;
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { m_owner = owner; m_stack.Push(routine); }
 	}
 
