@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 /// <summary>
 /// Single persistent owner of the static achievement table. The table, the per-level list and the
@@ -74,7 +72,7 @@ public class Achievements : MonoBehaviour
             s_open_feint_score_id[1,2] = "6";
 			// The table is built only once and only when achievements are enabled. Otherwise
 			// s_achievements stays null.
-			if (RuntimeServices.op_Equality(s_achievements, null) && globals.s_use_achievements)
+			if (s_achievements == null && globals.s_use_achievements)
 			{
 				AchievementMy achievementMy = null;
 				// identifier is the suffix of the PlayerPrefs keys "ach" and "ach_col", so
@@ -487,7 +485,7 @@ public class Achievements : MonoBehaviour
             return;
         }
         AchievementMy achievementMy = null;
-        for (int i = 0; i < Extensions.get_length(s_achievements); i++)
+        for (int i = 0; i < s_achievements.Length; i++)
         {
             achievementMy = s_achievements[i];
             achievementMy.short_name = TextsLibrary.LocalizeText(achievementMy.short_name);
@@ -503,7 +501,7 @@ public class Achievements : MonoBehaviour
     {
         s_level_achs_count = 0;
         AchievementMy achievementMy = null;
-        for (int i = 0; i < Extensions.get_length(s_achievements); i++)
+        for (int i = 0; i < s_achievements.Length; i++)
         {
             achievementMy = s_achievements[i];
             bool notDone = !achievementMy.done;
@@ -746,7 +744,7 @@ public class Achievements : MonoBehaviour
         {
             return;
         }
-        for (int i = 0; i < Extensions.get_length(s_achievements); i++)
+        for (int i = 0; i < s_achievements.Length; i++)
         {
             s_achievements[i].done = PlayerPrefs.GetInt("ach" + s_achievements[i].identifier, 0) != 0;
             s_achievements[i].collected = PlayerPrefs.GetInt("ach_col" + s_achievements[i].identifier, 0) != 0;
@@ -761,7 +759,7 @@ public class Achievements : MonoBehaviour
             return;
         }
         int i = 0;
-        for (i = 0; i < Extensions.get_length(s_achievements); i++)
+        for (i = 0; i < s_achievements.Length; i++)
         {
             // Resets both flags in memory and deletes both keys, so a later LoadAchievements also
             // reads them as unset.
@@ -778,7 +776,7 @@ public class Achievements : MonoBehaviour
         {
             return;
         }
-        for (int i = 0; i < Extensions.get_length(s_achievements); i++)
+        for (int i = 0; i < s_achievements.Length; i++)
         {
             // done is set here because CompleteAchievement only writes PlayerPrefs. collected is
             // left as it was.

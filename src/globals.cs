@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class globals : MonoBehaviour
@@ -139,7 +138,7 @@ public class globals : MonoBehaviour
 		s_mission_ix = Mathf.Min(s_last_missions_ix, (Application.loadedLevel - s_first_mission_level_ix) / 2);
 		// The stats arrays are static and survive scene loads, so they are allocated only once.
 		// The per-mission counters are still zeroed just below on every Awake.
-		if (RuntimeServices.op_Equality(s_stats_killed, null))
+		if (s_stats_killed == null)
 		{
 			InitStatsArrays();
 		}
@@ -182,10 +181,10 @@ public class globals : MonoBehaviour
 		{
 			// When resuming from a checkpoint, the saved difficulty for this game mode replaces
 			// whatever difficulty the menu set.
-			s_difficulty = PlayerPrefs.GetInt(RuntimeServices.op_Addition("difficulty", GetGMSufix()), 0);
+			s_difficulty = PlayerPrefs.GetInt("difficulty" + GetGMSufix(), 0);
 		}
 		int difficulty_level = s_difficulty;
-		print(RuntimeServices.op_Addition("mission_difficulty ", difficulty_level.ToString()));
+		print("mission_difficulty " + difficulty_level.ToString());
 		// Each difficulty step adds 25% to player damage and enemy health. Example: difficulty 3
 		// (one IncreaseDifficulty step) gives 0.25 * 3 + 1 = 1.75.
 		s_diff_player_damage_ratio = 0.25f * difficulty_level + 1f;
@@ -255,7 +254,7 @@ public class globals : MonoBehaviour
 				if (!player_controller.s_paused && !player_controller.s_instance.gui_info_text.gameObject.active && !ach.done && Achievements.CheckAchievement(ach, false))
 				{
 					Achievements.CompleteAchievement(ach, true);
-					BillingSystem.PostGameStats(RuntimeServices.op_Addition("ACH", ach.identifier), 1);
+					BillingSystem.PostGameStats("ACH" + ach.identifier, 1);
 				}
 				yield return new WaitForSeconds(0.1f);
 				i++;
@@ -303,11 +302,11 @@ public class globals : MonoBehaviour
 
 	public static void ClearCheckpoint(eGameMode _game_mode)
 	{
-		PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("level_ix", s_game_mode_sufix[(int)_game_mode]));
-		PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("player_health", s_game_mode_sufix[(int)_game_mode]));
-		PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("camera_pos_z", s_game_mode_sufix[(int)_game_mode]));
-		PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("player_score", s_game_mode_sufix[(int)_game_mode]));
-		PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("player_score_level_end", s_game_mode_sufix[(int)_game_mode]));
+		PlayerPrefs.DeleteKey("level_ix" + s_game_mode_sufix[(int)_game_mode]);
+		PlayerPrefs.DeleteKey("player_health" + s_game_mode_sufix[(int)_game_mode]);
+		PlayerPrefs.DeleteKey("camera_pos_z" + s_game_mode_sufix[(int)_game_mode]);
+		PlayerPrefs.DeleteKey("player_score" + s_game_mode_sufix[(int)_game_mode]);
+		PlayerPrefs.DeleteKey("player_score_level_end" + s_game_mode_sufix[(int)_game_mode]);
 		if (_game_mode == eGameMode.GM_SURVIVE)
 		{
 			GameplaySurvival.OnClearCheckPoint();
@@ -321,10 +320,10 @@ public class globals : MonoBehaviour
 	/// </summary>
 	public static void ClearCheckpointAfterGameOver(eGameMode _game_mode)
 	{
-		PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("player_health", s_game_mode_sufix[(int)_game_mode]));
-		PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("camera_pos_z", s_game_mode_sufix[(int)_game_mode]));
-		int score = PlayerPrefs.GetInt(RuntimeServices.op_Addition("player_score_level_end", s_game_mode_sufix[(int)_game_mode]), 0);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("player_score", s_game_mode_sufix[(int)_game_mode]), score);
+		PlayerPrefs.DeleteKey("player_health" + s_game_mode_sufix[(int)_game_mode]);
+		PlayerPrefs.DeleteKey("camera_pos_z" + s_game_mode_sufix[(int)_game_mode]);
+		int score = PlayerPrefs.GetInt("player_score_level_end" + s_game_mode_sufix[(int)_game_mode], 0);
+		PlayerPrefs.SetInt("player_score" + s_game_mode_sufix[(int)_game_mode], score);
 		if (_game_mode == eGameMode.GM_SURVIVE)
 		{
 			GameplaySurvival.OnClearCheckPoint();
@@ -346,7 +345,7 @@ public class globals : MonoBehaviour
 	{
 		// A stored level index is clamped into the range of mission scenes, so a stale or
 		// out-of-range value still loads a mission.
-		return (!PlayerPrefs.HasKey(RuntimeServices.op_Addition("level_ix", s_game_mode_sufix[(int)_game_mode]))) ? ((-1)) : (Mathf.Clamp(PlayerPrefs.GetInt(RuntimeServices.op_Addition("level_ix", s_game_mode_sufix[(int)_game_mode])), s_first_mission_level_ix, Application.levelCount - 3));
+		return (!PlayerPrefs.HasKey("level_ix" + s_game_mode_sufix[(int)_game_mode])) ? ((-1)) : (Mathf.Clamp(PlayerPrefs.GetInt("level_ix" + s_game_mode_sufix[(int)_game_mode]), s_first_mission_level_ix, Application.levelCount - 3));
 	}
 
 	public static void IncreaseDifficulty()
@@ -540,7 +539,7 @@ public class globals : MonoBehaviour
 		}
 		// The style name is picked by alignment. The "_666" suffix is added whenever the text is
 		// not localized Chinese.
-		GUIStyle style = new GUIStyle(RuntimeServices.op_Addition(_align != eTextAlign.TA_LEFT ? _align == eTextAlign.TA_RIGHT ? "text_small_right" : "text_small" : "text_small_left", (!s_chinese_version || _localized == false) ? "_666" : string.Empty));
+		GUIStyle style = new GUIStyle((_align != eTextAlign.TA_LEFT ? _align == eTextAlign.TA_RIGHT ? "text_small_right" : "text_small" : "text_small_left") + ((!s_chinese_version || _localized == false) ? "_666" : string.Empty));
 		Color old_color = GUI.contentColor;
 		// Draw order matters: a soft shadow at +2, then a solid outline at ±1, then the real text
 		// on top. Shadow alpha follows the text's alpha so fading text fades its outline too.
@@ -791,12 +790,12 @@ public class globals : MonoBehaviour
 		// after loading.
 		for (i = 1; i < 26; i++)
 		{
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("sta", i.ToString()), s_stats_overall_killed[i]);
+			PlayerPrefs.SetInt("sta" + i.ToString(), s_stats_overall_killed[i]);
 		}
 		i = 0;
 		while (i < 7)
 		{
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("stwa", i.ToString()), s_stats_overall_killing_weapon[i]);
+			PlayerPrefs.SetInt("stwa" + i.ToString(), s_stats_overall_killing_weapon[i]);
 			i += 1;
 		}
 	}
@@ -806,12 +805,12 @@ public class globals : MonoBehaviour
 		int i;
 		for (i = 1; i < 26; i++)
 		{
-			s_stats_overall_killed[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition("sta", i.ToString()), 0);
+			s_stats_overall_killed[i] = PlayerPrefs.GetInt("sta" + i.ToString(), 0);
 		}
 		i = 0;
 		while (i < 7)
 		{
-			s_stats_overall_killing_weapon[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition("stwa", i.ToString()), 0);
+			s_stats_overall_killing_weapon[i] = PlayerPrefs.GetInt("stwa" + i.ToString(), 0);
 			i += 1;
 		}
 		StatsRecalcEnemies();
@@ -822,21 +821,21 @@ public class globals : MonoBehaviour
 		int i;
 		for (i = 1; i < 26; i++)
 		{
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stk", i.ToString()), GetGMSufix()), s_stats_killed[i]);
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("sts", i.ToString()), GetGMSufix()), s_stats_spawned[i]);
+			PlayerPrefs.SetInt("stk" + i.ToString() + GetGMSufix(), s_stats_killed[i]);
+			PlayerPrefs.SetInt("sts" + i.ToString() + GetGMSufix(), s_stats_spawned[i]);
 		}
 		i = 0;
 		while (i < 7)
 		{
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stw", i.ToString()), GetGMSufix()), s_stats_killing_weapon[i]);
+			PlayerPrefs.SetInt("stw" + i.ToString() + GetGMSufix(), s_stats_killing_weapon[i]);
 			i += 1;
 		}
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("stdestr", GetGMSufix()), s_destroyed_enemies_count);
+		PlayerPrefs.SetInt("stdestr" + GetGMSufix(), s_destroyed_enemies_count);
 		if (s_game_mode == 1)
 		{
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("stspawn", GetGMSufix()), s_spawned_enemies_count);
+			PlayerPrefs.SetInt("stspawn" + GetGMSufix(), s_spawned_enemies_count);
 		}
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("mission_score", GetGMSufix()), s_mission_score);
+		PlayerPrefs.SetInt("mission_score" + GetGMSufix(), s_mission_score);
 	}
 
 	public static void SaveHighScores()
@@ -886,7 +885,7 @@ public class globals : MonoBehaviour
 		// Keys combine mode, difficulty tier (difficulty % 3) and mission. Example: survival,
 		// difficulty 4, mission 2 gives "mission_score_high_surv_medium2". Difficulty tiers above
 		// 0 share the same key.
-		return RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("mission_score_high", s_game_mode_sufix[Mathf.Clamp(_game_mode, 0, 1)]), s_difficulty_suffix[_difficulty % 3]), _mission_ix.ToString());
+		return "mission_score_high" + s_game_mode_sufix[Mathf.Clamp(_game_mode, 0, 1)] + s_difficulty_suffix[_difficulty % 3] + _mission_ix.ToString();
 	}
 
 	public static string GetKillPercentageID(int _mission_ix)
@@ -896,7 +895,7 @@ public class globals : MonoBehaviour
 
 	public static string GetKillPercentageID(int _mission_ix, int _game_mode, int _difficulty)
 	{
-		return RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("mission_kill_percentage_high", s_game_mode_sufix[Mathf.Clamp(_game_mode, 0, 1)]), s_difficulty_suffix[_difficulty % 3]), _mission_ix.ToString());
+		return "mission_kill_percentage_high" + s_game_mode_sufix[Mathf.Clamp(_game_mode, 0, 1)] + s_difficulty_suffix[_difficulty % 3] + _mission_ix.ToString();
 	}
 
 	public static string GetTotalScoreID()
@@ -908,9 +907,9 @@ public class globals : MonoBehaviour
 	{
 		if (_game_mode < 0 || _game_mode > 1)
 		{
-			print(RuntimeServices.op_Addition("GetTotalScoreID - wrong _game_mode = ", _game_mode.ToString()));
+			print("GetTotalScoreID - wrong _game_mode = " + _game_mode.ToString());
 		}
-		return RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("missions_total", s_game_mode_sufix[Mathf.Clamp(_game_mode, 0, 1)]), s_difficulty_suffix[_difficulty % 3]), GetGameCenterSufix());
+		return "missions_total" + s_game_mode_sufix[Mathf.Clamp(_game_mode, 0, 1)] + s_difficulty_suffix[_difficulty % 3] + GetGameCenterSufix();
 	}
 
 	public static int GetOnlineTotalScoreID()
@@ -922,7 +921,7 @@ public class globals : MonoBehaviour
 	{
 		if (_game_mode < 0 || _game_mode > 1)
 		{
-			print(RuntimeServices.op_Addition("GetOnlineTotalScoreID - wrong _game_mode = ", _game_mode.ToString()));
+			print("GetOnlineTotalScoreID - wrong _game_mode = " + _game_mode.ToString());
 		}
 		// Gives an id from 0 to 5: mode * 3 + difficulty tier. Example: survival on hard is 1 * 3
 		// + 2 = 5.
@@ -931,7 +930,7 @@ public class globals : MonoBehaviour
 
 	public static string GetOnlineScoreLink()
 	{
-		return RuntimeServices.op_Addition("http://www.scores.example/online_score/android/", (!s_demo) ? ((!s_android_part_2) ? string.Empty : "AAHD_Part2/") : "AAHD_Part1/");
+		return "http://www.scores.example/online_score/android/" + ((!s_demo) ? ((!s_android_part_2) ? string.Empty : "AAHD_Part2/") : "AAHD_Part1/");
 	}
 
 	public static string GetGameCenterSufix()
@@ -944,21 +943,21 @@ public class globals : MonoBehaviour
 		int i;
 		for (i = 1; i < 26; i++)
 		{
-			s_stats_killed[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stk", i.ToString()), GetGMSufix()), 0);
-			s_stats_spawned[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("sts", i.ToString()), GetGMSufix()), 0);
+			s_stats_killed[i] = PlayerPrefs.GetInt("stk" + i.ToString() + GetGMSufix(), 0);
+			s_stats_spawned[i] = PlayerPrefs.GetInt("sts" + i.ToString() + GetGMSufix(), 0);
 		}
 		i = 0;
 		while (i < 7)
 		{
-			s_stats_killing_weapon[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stw", i.ToString()), GetGMSufix()), 0);
+			s_stats_killing_weapon[i] = PlayerPrefs.GetInt("stw" + i.ToString() + GetGMSufix(), 0);
 			i += 1;
 		}
-		s_destroyed_enemies_count = PlayerPrefs.GetInt(RuntimeServices.op_Addition("stdestr", GetGMSufix()), 0);
+		s_destroyed_enemies_count = PlayerPrefs.GetInt("stdestr" + GetGMSufix(), 0);
 		if (s_game_mode == 1)
 		{
-			s_spawned_enemies_count = PlayerPrefs.GetInt(RuntimeServices.op_Addition("stspawn", GetGMSufix()), 0);
+			s_spawned_enemies_count = PlayerPrefs.GetInt("stspawn" + GetGMSufix(), 0);
 		}
-		s_mission_score = PlayerPrefs.GetInt(RuntimeServices.op_Addition("mission_score", GetGMSufix()), 0);
+		s_mission_score = PlayerPrefs.GetInt("mission_score" + GetGMSufix(), 0);
 		StatsRecalcEnemies();
 	}
 
@@ -997,12 +996,12 @@ public class globals : MonoBehaviour
 		int i;
 		for (i = 1; i < 26; i++)
 		{
-			PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("sta", i.ToString()));
+			PlayerPrefs.DeleteKey("sta" + i.ToString());
 		}
 		i = 0;
 		while (i < 7)
 		{
-			PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("stwa", i.ToString()));
+			PlayerPrefs.DeleteKey("stwa" + i.ToString());
 			i += 1;
 		}
 	}
@@ -1026,12 +1025,12 @@ public class globals : MonoBehaviour
 
 	public static string GetDifficultyText()
 	{
-		return (!s_rennetix_version) ? RuntimeServices.op_Addition(RuntimeServices.op_Addition(" - ", gui_main_menu.s_difficulty_texts[s_difficulty % 3]), (s_difficulty / 3 != 0) ? RuntimeServices.op_Addition("+", (s_difficulty / 3).ToString()) : string.Empty) : gui_main_menu.s_difficulty_texts_translated[s_difficulty % 3];
+		return (!s_rennetix_version) ? " - " + gui_main_menu.s_difficulty_texts[s_difficulty % 3] + ((s_difficulty / 3 != 0) ? "+" + (s_difficulty / 3).ToString() : string.Empty) : gui_main_menu.s_difficulty_texts_translated[s_difficulty % 3];
 	}
 
 	public static string GetGameModeAndDifficultyText()
 	{
-		return (!s_rennetix_version) ? RuntimeServices.op_Addition((s_game_mode != 0) ? "Survival" : "Arcade", GetDifficultyText()) : GetDifficultyText();
+		return (!s_rennetix_version) ? ((s_game_mode != 0) ? "Survival" : "Arcade") + GetDifficultyText() : GetDifficultyText();
 	}
 
 	public static string GetMissionName()
@@ -1041,7 +1040,7 @@ public class globals : MonoBehaviour
 
 	public static string GetMissionName(int _mission_ix)
 	{
-		return TextsLibrary.LocalizeText(RuntimeServices.op_Addition(RuntimeServices.op_Addition(s_mission_info_list[_mission_ix].mission_name, " - "), s_mission_info_list[_mission_ix].mission_name_2));
+		return TextsLibrary.LocalizeText(s_mission_info_list[_mission_ix].mission_name + " - " + s_mission_info_list[_mission_ix].mission_name_2);
 	}
 
 	public static void CheckSonyXperiaPlay()

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using Object=UnityEngine.Object;
 using Input=InputMy;

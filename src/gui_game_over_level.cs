@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using Object=UnityEngine.Object;
 using Input=InputMy;
@@ -174,7 +173,7 @@ public class gui_game_over_level : MonoBehaviour
         globals.ShadowTextSmall(PlatformUtils.GuiRect(-50, 215, m_score_1_col_x + 50, 30), "Completed:", new Color(2.0F / 1.0F, 2.0F / 1.0F, 2.0F / 1.0F, 1.0F), eTextAlign.TA_RIGHT);
         globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 245, m_score_1_col_x, 30), "Diamonds:", new Color(1.0F, 0.8F / 1.0F, 0 / 1.0F, 1.0F), eTextAlign.TA_RIGHT, true);
         globals.ShadowTextSmall(PlatformUtils.GuiRect(m_score_1_col_x, 185, m_score_1_col_w, 30), Convert.ToString(player_controller.s_player_score), new Color(2.0F / 1.0F, 2.0F / 1.0F, 2.0F / 1.0F, 1.0F), eTextAlign.TA_RIGHT);
-        globals.ShadowTextSmall(PlatformUtils.GuiRect(m_score_1_col_x, 215, 70, 30), RuntimeServices.Coerce(player_controller.s_last_completed_percentage, typeof(string)) + " %", new Color(2.0F / 1.0F, 2.0F / 1.0F, 2.0F / 1.0F, 1.0F), eTextAlign.TA_RIGHT);
+        globals.ShadowTextSmall(PlatformUtils.GuiRect(m_score_1_col_x, 215, 70, 30), player_controller.s_last_completed_percentage + " %", new Color(2.0F / 1.0F, 2.0F / 1.0F, 2.0F / 1.0F, 1.0F), eTextAlign.TA_RIGHT);
         globals.ShadowTextSmall(PlatformUtils.GuiRect(m_score_1_col_x, 245, m_score_1_col_w, 30), Convert.ToString(player_controller.s_player_coins), new Color(1.0F, 0.8F / 1.0F, 0 / 1.0F, 1.0F), eTextAlign.TA_RIGHT);
         // Buttons between BeginKeys and EndKeys are handled by GUIMy, which also reads key input
         // for them.

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using Object=UnityEngine.Object;
 using Input=InputMy;
@@ -69,7 +68,7 @@ public class gui_loading_screen : MonoBehaviour
             // first index 3, loaded level 7 gives mission 2; out-of-range indices keep the blank
             // name.
             int mission_ix = (Application.loadedLevel - globals.s_first_mission_level_ix) / 2;
-            if (Application.loadedLevel >= globals.s_first_mission_level_ix && mission_ix < RuntimeServices.GetDynamicLength(globals.s_mission_info_list))
+            if (Application.loadedLevel >= globals.s_first_mission_level_ix && mission_ix < globals.s_mission_info_list.Length)
 			{
                 m_mission_name = globals.GetMissionName(mission_ix);
 			}

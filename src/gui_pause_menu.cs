@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 [Serializable]
 public class gui_pause_menu : MonoBehaviour
 {
@@ -88,7 +86,7 @@ public class gui_pause_menu : MonoBehaviour
             m_level_loaded_screen = true;
             // Checkpoint loads restore the plane saved for the current game mode (key plus the
             // mode suffix). Fresh starts use the last plane picked in any mode.
-            player_controller.s_plane_model_ix = PlayerPrefs.GetInt((!(globals.s_load_check_point) ? "last_selected_plane" : RuntimeServices.op_Addition("selected_plane", globals.GetGMSufix())), 0);
+            player_controller.s_plane_model_ix = PlayerPrefs.GetInt((!(globals.s_load_check_point) ? "last_selected_plane" : "selected_plane" + globals.GetGMSufix()), 0);
             // Only indices 0, 3 and 2 have buttons on this screen. Any other saved value falls
             // back to 0.
             if (player_controller.s_plane_model_ix != 0 && player_controller.s_plane_model_ix != 2 && player_controller.s_plane_model_ix != 3)
@@ -277,7 +275,7 @@ public class gui_pause_menu : MonoBehaviour
                 if (!(BillingSystem.IsBought(BillingSystem.BIT_UNLOCK_PLANE_FIREBALL)))
                 {
                     GUI.DrawTexture(PlatformUtils.GuiRect(x + 5, 25 + h, 50, 50), m_locked_icon);
-                    globals.EmbosedTextSmall(PlatformUtils.GuiRect(x + 5, 25 + h, w - 10, h - 10), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TextsLibrary.LocalizeText("Buy Fireball Plane"), "\n3000"), TextsLibrary.LocalizeText("Coins")), (player_controller.s_player_coins >= 3000 ? string.Empty : RuntimeServices.op_Addition("\n", TextsLibrary.LocalizeText("Not Enough Coins!")))), new Color(1f, 1f, 1f, 1f), new Color(0.75f, 0.05f, 0.05f, 1f), false);
+                    globals.EmbosedTextSmall(PlatformUtils.GuiRect(x + 5, 25 + h, w - 10, h - 10), TextsLibrary.LocalizeText("Buy Fireball Plane") + "\n3000" + TextsLibrary.LocalizeText("Coins") + (player_controller.s_player_coins >= 3000 ? string.Empty : "\n" + TextsLibrary.LocalizeText("Not Enough Coins!")), new Color(1f, 1f, 1f, 1f), new Color(0.75f, 0.05f, 0.05f, 1f), false);
                 }
                 if (globals.s_plane_selection_count > 2)
                 {
@@ -290,7 +288,7 @@ public class gui_pause_menu : MonoBehaviour
                     if (!(BillingSystem.IsBought(BillingSystem.BIT_UNLOCK_PLANE_FLAME)))
                     {
                         GUI.DrawTexture(PlatformUtils.GuiRect(x + 5, 25 + h * 2, 50, 50), m_locked_icon);
-                        globals.EmbosedTextSmall(PlatformUtils.GuiRect(x + 5, 25 + h * 2, w - 10, h - 10), RuntimeServices.op_Addition(RuntimeServices.op_Addition(TextsLibrary.LocalizeText("Buy Flamethrower Plane"), "\n2"), TextsLibrary.LocalizeText("RMB")), new Color(1f, 1f, 1f, 1f), new Color(0.75f, 0.05f, 0.05f, 1f), false);
+                        globals.EmbosedTextSmall(PlatformUtils.GuiRect(x + 5, 25 + h * 2, w - 10, h - 10), TextsLibrary.LocalizeText("Buy Flamethrower Plane") + "\n2" + TextsLibrary.LocalizeText("RMB"), new Color(1f, 1f, 1f, 1f), new Color(0.75f, 0.05f, 0.05f, 1f), false);
                     }
                 }
                 bool pbutton = false;
@@ -312,12 +310,12 @@ public class gui_pause_menu : MonoBehaviour
                         m_state = 3;
                         // Both keys are saved: the per-mode key is used when resuming from a
                         // checkpoint, and the global key for fresh starts.
-                        PlayerPrefs.SetInt(RuntimeServices.op_Addition("selected_plane", globals.GetGMSufix()), player_controller.s_plane_model_ix);
+                        PlayerPrefs.SetInt("selected_plane" + globals.GetGMSufix(), player_controller.s_plane_model_ix);
                         PlayerPrefs.SetInt("last_selected_plane", player_controller.s_plane_model_ix);
                         player_controller.s_instance.UpdatePlaneModel();
                         player_controller.WorldPause(false);
                         player_controller.PlayMusicAndSounds(true);
-                        player_controller.s_instance.StartCoroutine_Auto(player_controller.s_instance.ShowInfoText(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TextsLibrary.LocalizeText("Stage"), (globals.s_difficulty + 1).ToString()), "-"), (globals.s_mission_ix + 1).ToString()), false, null, 3f));
+                        player_controller.s_instance.StartCoroutine_Auto(player_controller.s_instance.ShowInfoText(TextsLibrary.LocalizeText("Stage") + (globals.s_difficulty + 1).ToString() + "-" + (globals.s_mission_ix + 1).ToString(), false, null, 3f));
                         PlatformUtils.GuiAdsOffsetReset();
                         AdsUtils.HideAds();
                     }
@@ -526,7 +524,7 @@ public class gui_pause_menu : MonoBehaviour
                                             player_controller.s_instance.lifes_cnt = Mathf.Min((player_controller.s_instance.lifes_cnt + 2), player_controller.s_max_lifes_cnt);
                                             player_controller.s_instance.UpdateLivesCnt();
                                             player_controller.s_instance.UpdateScoreAndCoins();
-                                            PlayerPrefs.SetInt(RuntimeServices.op_Addition("player_lifes_cnt", globals.GetGMSufix()), player_controller.s_instance.lifes_cnt);
+                                            PlayerPrefs.SetInt("player_lifes_cnt" + globals.GetGMSufix(), player_controller.s_instance.lifes_cnt);
                                             m_state = 3;
                                             m_fade_in_start_time = Time.realtimeSinceStartup;
                                         }

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class gui_shop : MonoBehaviour
@@ -70,7 +68,7 @@ public class gui_shop : MonoBehaviour
 		s_instance = this;
 		m_menu_type = eShopMenuType.SHOP_MENU_ITEMS;
 		int i = 0;
-		if (RuntimeServices.EqualityOperator(s_rennetix_data, null))
+		if (s_rennetix_data == null)
 		{
 			s_rennetix_data = new UnityScript.Lang.Array();
 			s_rennetix_data.Add(BillingSystem.GetBillingData(BillingSystem.BIT_DOUBLE_COINS));
@@ -78,7 +76,7 @@ public class gui_shop : MonoBehaviour
 			s_rennetix_data.Add(BillingSystem.GetBillingData(BillingSystem.BIT_COINS_2));
 			s_rennetix_data.Add(BillingSystem.GetBillingData(BillingSystem.BIT_COINS_3));
 		}
-		if (RuntimeServices.EqualityOperator(s_shop_data, null))
+		if (s_shop_data == null)
 		{
 			s_shop_data = new UnityScript.Lang.Array();
 			ShopData shop_data = new ShopData();
@@ -516,10 +514,10 @@ public class gui_shop : MonoBehaviour
 						// This PlayerPrefs key records that the unlock has already been announced,
 						// so the "new" badge appears only once across sessions. Changing the key
 						// suffix would show every badge again.
-						if (!PlayerPrefs.HasKey(RuntimeServices.op_Addition(shop_data.button_name, "_unlocked5")))
+						if (!PlayerPrefs.HasKey(shop_data.button_name + "_unlocked5"))
 						{
 							shop_data.locked_new = true;
-							PlayerPrefs.SetInt(RuntimeServices.op_Addition(shop_data.button_name, "_unlocked5"), 1);
+							PlayerPrefs.SetInt(shop_data.button_name + "_unlocked5", 1);
 						}
 					}
 				}
@@ -721,7 +719,7 @@ public class gui_shop : MonoBehaviour
 					// The dark overlay covers the part of the progress bar not yet earned. At a
 					// progress of 0.3 it starts at x = 139 + 52.2 and is 121.8 wide.
 					GUI.DrawTexture(PlatformUtils.GuiRect(139 + shop_item.unlock_progress * 174, 106 + s_rennetix_y_shift, 174 * (1f - shop_item.unlock_progress), 22), shop_locked_dark);
-					globals.ShadowTextSmall(PlatformUtils.GuiRect(139, 106 + s_rennetix_y_shift, 174, 22), RuntimeServices.op_Addition(RuntimeServices.op_Addition(globals.s_stats_overall_killed[(int)shop_item.locked_condition_enemy].ToString(), " / "), shop_item.locked_condition_cnt.ToString()), new Color(1f, 1f, 1f, 1f), eTextAlign.TA_CENTER);
+					globals.ShadowTextSmall(PlatformUtils.GuiRect(139, 106 + s_rennetix_y_shift, 174, 22), globals.s_stats_overall_killed[(int)shop_item.locked_condition_enemy].ToString() + " / " + shop_item.locked_condition_cnt.ToString(), new Color(1f, 1f, 1f, 1f), eTextAlign.TA_CENTER);
 				}
 				else
 				{
@@ -1090,8 +1088,8 @@ public class gui_shop : MonoBehaviour
 		coin_text_rect.height = coin_text_rect.height - 20;
 		// The coin amount is shown with a space as the thousands separator. For example, 12005
 		// becomes "12 005", and 500 becomes "500".
-		string str_coins = RuntimeServices.op_Addition(_rennetix_item.coins < 1000 ? string.Empty : RuntimeServices.op_Addition((_rennetix_item.coins / 1000).ToString(), " "), (_rennetix_item.coins % 1000).ToString("d3"));
-		string coins_text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TextsLibrary.LocalizeText("Coins:"), " "), str_coins), "\n"), _rennetix_item.rm_price.ToString()), TextsLibrary.LocalizeText("RMB"));
+		string str_coins = (_rennetix_item.coins < 1000 ? string.Empty : (_rennetix_item.coins / 1000).ToString() + " ") + (_rennetix_item.coins % 1000).ToString("d3");
+		string coins_text = TextsLibrary.LocalizeText("Coins:") + " " + str_coins + "\n" + _rennetix_item.rm_price.ToString() + TextsLibrary.LocalizeText("RMB");
 		if (BillingSystem.BIT_DOUBLE_COINS == _rennetix_item.item_id)
 		{
 			if (_rennetix_item.bought)
@@ -1104,7 +1102,7 @@ public class gui_shop : MonoBehaviour
 					m_selected_rennetix_item_ix++;
 				}
 			}
-			coins_text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TextsLibrary.LocalizeText("Double Coins Rewards"), "\n"), _rennetix_item.rm_price.ToString()), TextsLibrary.LocalizeText("RMB"));
+			coins_text = TextsLibrary.LocalizeText("Double Coins Rewards") + "\n" + _rennetix_item.rm_price.ToString() + TextsLibrary.LocalizeText("RMB");
 		}
 		if (GUIMy.ButtonStatic(button_rect, string.Empty, m_selected_rennetix_item_ix != _row ? "button_small" : "button_selected"))
 		{

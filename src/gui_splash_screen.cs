@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System; 
-using Boo.Lang;
 
 /// <summary>
 /// One entry of the splash sequence; the defaults give five seconds on an opaque black background.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System; 
-using Boo.Lang;
 
 /// <summary>
 /// Moves the vertex heights of the shared mesh each frame, so every object using that mesh waves

@@ -1,4 +1,4 @@
-// Stand-in for the UnityScript runtime's dynamic Array and its length extension.
+// Stand-in for the UnityScript runtime's dynamic Array.
 using System.Collections;
 
 namespace UnityScript.Lang
@@ -9,10 +9,5 @@ namespace UnityScript.Lang
 		public object this[int index] { get { return InnerList[index]; } set { InnerList[index] = value; } }
 		public void Add(object value) { InnerList.Add(value); }
 		public System.Array ToBuiltin(System.Type type) { return InnerList.ToArray(type); }
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array a) { return a.Length; }
 	}
 }
