@@ -27,8 +27,4 @@ public class destroyed_counter : MonoBehaviour
     public virtual void ShowGuiHealth()
     {
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -50,8 +50,4 @@ public class destroyed_counter2 : MonoBehaviour
                 }
             }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -269,8 +269,4 @@ public class explosion : MonoBehaviour
                 sound_2.Play();
         }
     }
-    
-    public virtual void Main()
-    {
-    }
 }

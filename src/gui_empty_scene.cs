@@ -38,8 +38,4 @@ public class gui_empty_scene : MonoBehaviour
         }
         frame_cnt++;
     }
-
-    public override void Main()
-    {
-    }
 }

@@ -178,8 +178,4 @@ public class gui_game_over : MonoBehaviour
         m_revive_timer_speed = 1.0F;
         m_confirm_exit = false;
     }
-
-    public override void Main()
-    {
-    }
 }

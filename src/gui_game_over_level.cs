@@ -186,8 +186,4 @@ public class gui_game_over_level : MonoBehaviour
         m_gui_my.EndKeys();
         GUIMy.RenderCursor();
     }
-
-    public override void Main()
-    {
-    }
 }

@@ -156,8 +156,4 @@ public class gui_loading_screen : MonoBehaviour
             frame_cnt++;
         }
     }
-
-    public override void Main()
-    {
-    }
 }

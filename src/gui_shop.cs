@@ -1125,8 +1125,4 @@ public class gui_shop : MonoBehaviour
 		GUI.enabled = !BillingSystem.IsWaiting();
 		GUI.color = prev_color;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -67,9 +67,4 @@ public class gui_splash_screen : MonoBehaviour
 		else
 			GUI.DrawTexture( PlatformUtils.GuiRect(0,0,320,480), splash_textures[m_texture_ix].splash_texture, ScaleMode.ScaleToFit, false);
 	}
-
-
-	/* AUTO-GENERATED FUNCTIONS START */
-	public virtual void Main() { }
-	/* AUTO-GENERATED FUNCTIONS END */
 };

@@ -55,9 +55,4 @@ public class gui_victory : MonoBehaviour
 			globals.ShadowText(PlatformUtils.GuiRect(0, 200, 320, 60), "Mission Completed", new Color(2, 2, 2, 1), true, 2);
 		}
 	}
-
-
-	/* AUTO-GENERATED FUNCTIONS START */
-	public virtual void Main() { }
-	/* AUTO-GENERATED FUNCTIONS END */
 };

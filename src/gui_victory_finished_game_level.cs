@@ -320,6 +320,4 @@ public class gui_victory_finished_game_level : MonoBehaviour
 		else
 			Application.OpenURL( "market://details?id=com.TalroRen.AirAttackHD");
 	}
-
-	public virtual void Main() { }
 };

@@ -180,6 +180,4 @@ public class gui_victory_level : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main() { }
 };

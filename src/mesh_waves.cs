@@ -37,9 +37,4 @@ public class mesh_waves : MonoBehaviour
 		// The edited heights change surface slopes, so normals must be rebuilt for lighting.
 		mm.RecalculateNormals ();
 	}
-
-
-	/* AUTO-GENERATED FUNCTIONS START */
-	public virtual void Main() { }
-	/* AUTO-GENERATED FUNCTIONS END */
 };

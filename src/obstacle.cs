@@ -22,9 +22,4 @@ public class obstacle : MonoBehaviour
 	public virtual void OnTriggerEnter( Collider other)
 	{
 	}
-
-
-	/* AUTO-GENERATED FUNCTIONS START */
-	public virtual void Main() { }
-	/* AUTO-GENERATED FUNCTIONS END */
 };

@@ -57,9 +57,4 @@ public class particle_damage : MonoBehaviour
 			particles = null;
 		}
 	}
-
-
-	/* AUTO-GENERATED FUNCTIONS START */
-	public virtual void Main() { }
-	/* AUTO-GENERATED FUNCTIONS END */
 };

@@ -11,9 +11,4 @@ public class particle_damage_FlameThrower : MonoBehaviour
 		// Any particle collision damages the player, whatever was hit.
 		player_controller.s_instance.OnDamage( damage);
 	}
-
-
-	/* AUTO-GENERATED FUNCTIONS START */
-	public virtual void Main() { }
-	/* AUTO-GENERATED FUNCTIONS END */
 };

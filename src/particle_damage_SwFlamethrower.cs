@@ -14,9 +14,4 @@ public class particle_damage_SwFlamethrower : MonoBehaviour
 		other.SendMessage("OnDamage", damage, SendMessageOptions.DontRequireReceiver);
 		globals.s_weapon_type = eStatsWeaponType.SWT_NONE;
 	}
-
-
-	/* AUTO-GENERATED FUNCTIONS START */
-	public virtual void Main() { }
-	/* AUTO-GENERATED FUNCTIONS END */
 };

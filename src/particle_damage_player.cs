@@ -14,9 +14,4 @@ public class particle_damage_player : MonoBehaviour
 		// it.
 		other.SendMessage("OnDamage", damage, SendMessageOptions.DontRequireReceiver);
 	}
-
-
-	/* AUTO-GENERATED FUNCTIONS START */
-	public virtual void Main() { }
-	/* AUTO-GENERATED FUNCTIONS END */
 };

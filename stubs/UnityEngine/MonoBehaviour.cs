@@ -16,7 +16,6 @@ namespace UnityEngine
 		public virtual void Start() { }
 		public virtual void Update() { }
 		public virtual void OnGUI() { }
-		public virtual void Main() { }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
