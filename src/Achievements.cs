@@ -52,15 +52,15 @@ public class Achievements : MonoBehaviour
     {
         // Any later copy destroys itself, so only the first instance sets up the static state and
         // the table is never built twice.
-        if ((bool)s_instance)
+        if (s_instance)
         {
-            Destroy((global::UnityEngine.Object)gameObject);
+            Destroy(gameObject);
         }
         else
         {
             // The surviving instance lives across scene loads, so this setup branch runs once per
             // session.
-            DontDestroyOnLoad((global::UnityEngine.Object)gameObject);
+            DontDestroyOnLoad(gameObject);
             s_instance = this;
             // Filled whether or not achievements are enabled, so ReportScore can index the table
             // either way.

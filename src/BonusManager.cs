@@ -132,7 +132,7 @@ public class BonusManager : MonoBehaviour
         var bonus_cnt = bonus_type != eBonusType.BONUS_BOSS_5 ? 7 : (globals.s_game_mode != 0 ? 2 : 4);
         for (var i = 0; i < bonus_cnt; ++i)
         {
-            SpawnBonus((eBonusType) (i % 2 == 0 ? (int) eBonusType.BONUS_HEALTH : (int) eBonusType.BONUS_COIN_50),
+            SpawnBonus(i % 2 == 0 ? eBonusType.BONUS_HEALTH : eBonusType.BONUS_COIN_50,
                 new Vector3(spawn_pos.x + Random.Range(-15, 15), spawn_pos.y, spawn_pos.z + Random.Range(-15, 15)), false, bonus_type == eBonusType.BONUS_BOSS_10);
             yield return null;
         }
@@ -175,7 +175,7 @@ public class BonusManager : MonoBehaviour
         var bonus_value = coin_value_10; //how many coins will this bonus give
         // Ground coin requests are honoured only while more than 10 ground coins remain; otherwise
         // they fall into the regular coin branch.
-        if (ground_coins_cnt > coin_value_10 && (int)bonus_type >= (int) eBonusType.BONUS_GROUND_COIN_10 && (int)bonus_type <= (int) eBonusType.BONUS_GROUND_COIN_200)
+        if (ground_coins_cnt > coin_value_10 && bonus_type >= eBonusType.BONUS_GROUND_COIN_10 && bonus_type <= eBonusType.BONUS_GROUND_COIN_200)
         {
             ground_bonus = true;
             switch (bonus_type)
@@ -218,7 +218,7 @@ public class BonusManager : MonoBehaviour
         {
             // A non-coin request, or a coin request with an exhausted budget, is treated as
             // BONUS_RANDOM.
-            if ((coins_cnt > coin_value_10 || ignore_coins_cnt) && (int)bonus_type >= (int) eBonusType.BONUS_COIN_10 && (int)bonus_type <= (int) eBonusType.BONUS_COIN_200)
+            if ((coins_cnt > coin_value_10 || ignore_coins_cnt) && bonus_type >= eBonusType.BONUS_COIN_10 && bonus_type <= eBonusType.BONUS_COIN_200)
             {
                 switch (bonus_type)
                 {
@@ -277,11 +277,11 @@ public class BonusManager : MonoBehaviour
                     //spawn coin
                     bonus_value = Mathf.Min(coin_value_200 + 1, ground_coins_cnt);
                     var ctr = 2;
-                    if (bonus_value >= coin_value_200 * 1)
+                    if (bonus_value >= coin_value_200)
                         ctr = 7;
-                    else if (bonus_value >= coin_value_100 * 1)
+                    else if (bonus_value >= coin_value_100)
                         ctr = 5;
-                    else if (bonus_value >= coin_value_50 * 1)
+                    else if (bonus_value >= coin_value_50)
                         ctr = 4;
                     // The integer Random.Range excludes its upper bound, so the roll is 0..ctr
                     // inclusive.
@@ -363,11 +363,11 @@ public class BonusManager : MonoBehaviour
                     //spawn coin
                     bonus_value = Mathf.Min(coin_value_200 + 1, coins_cnt);
                     var ctr = 2;
-                    if (bonus_value >= coin_value_200 * 1)
+                    if (bonus_value >= coin_value_200)
                         ctr = 7;
-                    else if (bonus_value >= coin_value_100 * 1)
+                    else if (bonus_value >= coin_value_100)
                         ctr = 6;
-                    else if (bonus_value >= coin_value_50 * 1)
+                    else if (bonus_value >= coin_value_50)
                         ctr = 4;
                     // With 200 or more coins left the roll is 0..7: 200 on 7, 100 on 5-6, 50 on
                     // 3-4, and 10 otherwise.

@@ -14,7 +14,7 @@ public class SurvivalAttackNameComparer : IComparer {
 	/// template throws.
 	/// </summary>
 	public virtual int Compare(object trA, object trB) {
-		return ((trA as SurvivalAttackInfo).attack_template as Component).gameObject.name.CompareTo(
-			((trB as SurvivalAttackInfo).attack_template as Component).gameObject.name);
+		return (trA as SurvivalAttackInfo).attack_template.gameObject.name.CompareTo(
+			(trB as SurvivalAttackInfo).attack_template.gameObject.name);
 	}
 }

@@ -14,26 +14,26 @@ public class globals : MonoBehaviour
 	public static bool s_demo;
 	public static bool s_piracy_check;
 	
-	public static bool s_debug_resolve_triggers_on_start = (s_debug ? (1) != 0 : (0) != 0);
-	public static bool s_debug_show_plane_select_always = (s_debug ? (1) != 0 : (0) != 0);
+	public static bool s_debug_resolve_triggers_on_start = s_debug;
+	public static bool s_debug_show_plane_select_always = s_debug;
 	public static bool s_mip_map_bias_enabled_in_editor;
 	public static bool s_sony_xperia;
 	public static bool s_lepad_android;
-	public static bool s_use_achievements = (1) != 0;
-	public static bool s_use_survival = (0) != 0;
-	public static bool s_chinese_version = (1) != 0;
-	public static bool s_ads_enabled = (s_demo ? (1) != 0 : (0) != 0);
+	public static bool s_use_achievements = true;
+	public static bool s_use_survival = false;
+	public static bool s_chinese_version = true;
+	public static bool s_ads_enabled = s_demo;
 	public static int s_plane_selection_count = 3;
-	public static bool s_credits_in_mainmenu = (1) != 0;
-	public static bool s_rennetix_version = (1) != 0;
+	public static bool s_credits_in_mainmenu = true;
+	public static bool s_rennetix_version = true;
 	public static int s_game_mode = 0;
 
-	public static int s_last_mission_ix_ver_1_0 = (s_demo ? (1) : (7));
-	public static int s_last_missions_ix = (s_demo ? ((PlatformUtils.IsAndroid() ? (2) : (1))) : ((s_android_part_2 ? (4) : (9))));
-	public static int s_mainmenu_level_ix = (1);
-	public static int s_gameover_level_ix = (2);
-	public static int s_victory_level_ix = (3);
-	public static int s_first_mission_level_ix = (4);
+	public static int s_last_mission_ix_ver_1_0 = s_demo ? 1 : 7;
+	public static int s_last_missions_ix = s_demo ? (PlatformUtils.IsAndroid() ? 2 : 1) : (s_android_part_2 ? 4 : 9);
+	public static int s_mainmenu_level_ix = 1;
+	public static int s_gameover_level_ix = 2;
+	public static int s_victory_level_ix = 3;
+	public static int s_first_mission_level_ix = 4;
 	public static int s_last_mission_level_ix = 1;
 	
 	public static GameObject s_shadow_camera;
@@ -48,11 +48,11 @@ public class globals : MonoBehaviour
 	
 	public static string s_gizmo_dir = string.Empty;
 	
-	public static int s_difficulty = (0);
-	public static float s_diff_player_damage_ratio = (1.0f);
-	public static float s_diff_enemy_health_ratio = (1.0f);
-	public static float s_diff_score_mp = (1.0f);
-	public static int s_diff_enemy_bullets_cnt_add = (1);
+	public static int s_difficulty = 0;
+	public static float s_diff_player_damage_ratio = 1.0f;
+	public static float s_diff_enemy_health_ratio = 1.0f;
+	public static float s_diff_score_mp = 1.0f;
+	public static int s_diff_enemy_bullets_cnt_add = 1;
 	public static int s_diff_enemy_cnt_add;
 	
 	public static int[] s_stats_killed;
@@ -61,9 +61,9 @@ public class globals : MonoBehaviour
 	public static int[] s_stats_enemy_type;
 	public static int s_spawned_enemies_count;
 	public static int s_destroyed_enemies_count;
-	public static int s_mission_score = (0);
-	public static int s_total_highest_score = (0);
-	public static int s_mission_ix = (0);
+	public static int s_mission_score = 0;
+	public static int s_total_highest_score = 0;
+	public static int s_mission_ix = 0;
 	public static bool s_load_check_point;
 	public static bool s_endless_score_visible;
 	public static bool s_endless_score_table_visible;
@@ -76,7 +76,7 @@ public class globals : MonoBehaviour
 	public int house_bonus_freq = 5;
 	public string gizmo_dir = string.Empty;
 	public int difficulty;
-	public static int s_unlocked_difficulty = (0);
+	public static int s_unlocked_difficulty = 0;
 	private ActiveEnemyInfo[] m_enemies;
 
 	public static string[] s_game_mode_sufix = new string[] { string.Empty, "_surv" };
@@ -267,7 +267,7 @@ public class globals : MonoBehaviour
 		// The full-screen box and the "Loading..." label are drawn before LoadLevel. This only
 		// shows if the caller runs inside OnGUI. The box is fully opaque when there is no loading
 		// screen and 0.9 alpha otherwise.
-		GUIMy.BoxColored(PlatformUtils.GuiRectFull(), new Color(0f, 0f, 0f, (!_has_loading_screen ? (1f) : (0.9f))));
+		GUIMy.BoxColored(PlatformUtils.GuiRectFull(), new Color(0f, 0f, 0f, !_has_loading_screen ? 1f : 0.9f));
 		ShadowTextSmall(PlatformUtils.GuiRect(0f, 50f, 320f, 50f), "Loading...", new Color(2f, 2f, 2f, 1f));
 		if (_has_loading_screen)
 		{
@@ -345,7 +345,7 @@ public class globals : MonoBehaviour
 	{
 		// A stored level index is clamped into the range of mission scenes, so a stale or
 		// out-of-range value still loads a mission.
-		return (!PlayerPrefs.HasKey("level_ix" + s_game_mode_sufix[(int)_game_mode])) ? ((-1)) : (Mathf.Clamp(PlayerPrefs.GetInt("level_ix" + s_game_mode_sufix[(int)_game_mode]), s_first_mission_level_ix, Application.levelCount - 3));
+		return (!PlayerPrefs.HasKey("level_ix" + s_game_mode_sufix[(int)_game_mode])) ? -1 : Mathf.Clamp(PlayerPrefs.GetInt("level_ix" + s_game_mode_sufix[(int)_game_mode]), s_first_mission_level_ix, Application.levelCount - 3);
 	}
 
 	public static void IncreaseDifficulty()

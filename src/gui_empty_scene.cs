@@ -29,7 +29,7 @@ public class gui_empty_scene : MonoBehaviour
             GUI.skin = mySkin;
         }
 
-        globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 50, 320, 50), "Loading...", new Color(2.0F / 1.0F, 2.0F / 1.0F, 2.0F / 1.0F, 1.0F));
+        globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 50, 320, 50), "Loading...", new Color(2.0F, 2.0F, 2.0F, 1.0F));
         // Loads only on the call where the counter is exactly 5; later calls before the new scene
         // replaces this one do not reload.
         if (frame_cnt == 5)

@@ -73,7 +73,7 @@ public class gui_game_over : MonoBehaviour
                 GUI.DrawTexture(confirm_rect, confirm_texture);
                 GUI.color = old_color;
             }
-            globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 50, 320, 50), "Loading...", new Color(2.0F / 1.0F, 2.0F / 1.0F, 2.0F / 1.0F, 1.0F));
+            globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 50, 320, 50), "Loading...", new Color(2.0F, 2.0F, 2.0F, 1.0F));
             // Runs on every OnGUI call after the exit was confirmed, so the load may be requested
             // more than once before the scene changes.
             Application.LoadLevel(globals.s_gameover_level_ix);

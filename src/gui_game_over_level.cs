@@ -46,12 +46,9 @@ public class gui_game_over_level : MonoBehaviour
     /// </summary>
     static gui_game_over_level()
     {
-        float score_1_col_x = 155;
-        float score_1_col_w = 70;
-        float score_2_col_x = 255;
-        m_score_1_col_x = ((int)(score_1_col_x));
-        m_score_1_col_w = ((int)(score_1_col_w));
-        m_score_2_col_x = ((int)(score_2_col_x));
+        m_score_1_col_x = 155;
+        m_score_1_col_w = 70;
+        m_score_2_col_x = 255;
     }
 
     public override void Awake()
@@ -66,7 +63,7 @@ public class gui_game_over_level : MonoBehaviour
         // Music starts at the saved volume, or 1 when no key is stored, and ignores listener
         // volume so it is independent of other audio settings.
         AudioSource music = !music_object ? null : music_object.audio;
-        if ((bool)music)
+        if (music)
         {
             music.ignoreListenerVolume = true;
             music.volume = music_volume;
@@ -127,7 +124,7 @@ public class gui_game_over_level : MonoBehaviour
         // the summary is no longer drawn.
         if (m_load_main_menu)
         {
-            globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 50, 320, 50), "Loading...", new Color(2.0F / 1.0F, 2.0F / 1.0F, 2.0F / 1.0F, 1.0F));
+            globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 50, 320, 50), "Loading...", new Color(2.0F, 2.0F, 2.0F, 1.0F));
 			
             Time.timeScale = 1.0F;
             if (globals.s_chinese_version)
@@ -161,20 +158,20 @@ public class gui_game_over_level : MonoBehaviour
         Vector3 translation0 = new Vector3(-title_rect.x * 0.5F - title_rect.width * 0.25F, -title_rect.y * 0.5F - title_rect.height * 0.25F, 0f);
         GUI.matrix = Matrix4x4.TRS(translation0, Quaternion.identity, new Vector3(1.5F, 1.5F, 1.5F));
 
-        globals.EmbosedText(title_rect, "Game over", new Color(0 / 1.0F, 0 / 1.0F, 0 / 1.0F, 1.0F));
+        globals.EmbosedText(title_rect, "Game over", new Color(0.0F, 0.0F, 0.0F, 1.0F));
         GUI.matrix = old_matrix;
         GUIMy.BoxColored(PlatformUtils.GuiRect(0, 185, 320, 30), color_total_score);
         GUIMy.BoxColored(PlatformUtils.GuiRect(0, 215, 320, 30), color_mission_score);
         GUIMy.BoxColored(PlatformUtils.GuiRect(0, 245, 320, 30), color_kill_percentage);
         GUIMy.BoxColored(PlatformUtils.GuiRect(0, 275, 320, 30), color_highest_score);
-        globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 185, m_score_1_col_x, 30), "Score:", new Color(2.0F / 1.0F, 2.0F / 1.0F, 2.0F / 1.0F, 1.0F), eTextAlign.TA_RIGHT);
+        globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 185, m_score_1_col_x, 30), "Score:", new Color(2.0F, 2.0F, 2.0F, 1.0F), eTextAlign.TA_RIGHT);
         // Label starts at x=-50 with width widened by 50, so it ends at the same x=155 column
         // while leaving room for the longer word.
-        globals.ShadowTextSmall(PlatformUtils.GuiRect(-50, 215, m_score_1_col_x + 50, 30), "Completed:", new Color(2.0F / 1.0F, 2.0F / 1.0F, 2.0F / 1.0F, 1.0F), eTextAlign.TA_RIGHT);
-        globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 245, m_score_1_col_x, 30), "Diamonds:", new Color(1.0F, 0.8F / 1.0F, 0 / 1.0F, 1.0F), eTextAlign.TA_RIGHT, true);
-        globals.ShadowTextSmall(PlatformUtils.GuiRect(m_score_1_col_x, 185, m_score_1_col_w, 30), Convert.ToString(player_controller.s_player_score), new Color(2.0F / 1.0F, 2.0F / 1.0F, 2.0F / 1.0F, 1.0F), eTextAlign.TA_RIGHT);
-        globals.ShadowTextSmall(PlatformUtils.GuiRect(m_score_1_col_x, 215, 70, 30), player_controller.s_last_completed_percentage + " %", new Color(2.0F / 1.0F, 2.0F / 1.0F, 2.0F / 1.0F, 1.0F), eTextAlign.TA_RIGHT);
-        globals.ShadowTextSmall(PlatformUtils.GuiRect(m_score_1_col_x, 245, m_score_1_col_w, 30), Convert.ToString(player_controller.s_player_coins), new Color(1.0F, 0.8F / 1.0F, 0 / 1.0F, 1.0F), eTextAlign.TA_RIGHT);
+        globals.ShadowTextSmall(PlatformUtils.GuiRect(-50, 215, m_score_1_col_x + 50, 30), "Completed:", new Color(2.0F, 2.0F, 2.0F, 1.0F), eTextAlign.TA_RIGHT);
+        globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 245, m_score_1_col_x, 30), "Diamonds:", new Color(1.0F, 0.8F, 0.0F, 1.0F), eTextAlign.TA_RIGHT, true);
+        globals.ShadowTextSmall(PlatformUtils.GuiRect(m_score_1_col_x, 185, m_score_1_col_w, 30), Convert.ToString(player_controller.s_player_score), new Color(2.0F, 2.0F, 2.0F, 1.0F), eTextAlign.TA_RIGHT);
+        globals.ShadowTextSmall(PlatformUtils.GuiRect(m_score_1_col_x, 215, 70, 30), player_controller.s_last_completed_percentage + " %", new Color(2.0F, 2.0F, 2.0F, 1.0F), eTextAlign.TA_RIGHT);
+        globals.ShadowTextSmall(PlatformUtils.GuiRect(m_score_1_col_x, 245, m_score_1_col_w, 30), Convert.ToString(player_controller.s_player_coins), new Color(1.0F, 0.8F, 0.0F, 1.0F), eTextAlign.TA_RIGHT);
         // Buttons between BeginKeys and EndKeys are handled by GUIMy, which also reads key input
         // for them.
         m_gui_my.BeginKeys();

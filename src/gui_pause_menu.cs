@@ -86,7 +86,7 @@ public class gui_pause_menu : MonoBehaviour
             m_level_loaded_screen = true;
             // Checkpoint loads restore the plane saved for the current game mode (key plus the
             // mode suffix). Fresh starts use the last plane picked in any mode.
-            player_controller.s_plane_model_ix = PlayerPrefs.GetInt((!(globals.s_load_check_point) ? "last_selected_plane" : "selected_plane" + globals.GetGMSufix()), 0);
+            player_controller.s_plane_model_ix = PlayerPrefs.GetInt((!globals.s_load_check_point ? "last_selected_plane" : "selected_plane" + globals.GetGMSufix()), 0);
             // Only indices 0, 3 and 2 have buttons on this screen. Any other saved value falls
             // back to 0.
             if (player_controller.s_plane_model_ix != 0 && player_controller.s_plane_model_ix != 2 && player_controller.s_plane_model_ix != 3)
@@ -622,7 +622,7 @@ public class gui_pause_menu : MonoBehaviour
         }
         Color tempColor = GUI.color;
         globals.EmbosedText(PlatformUtils.GuiRect(0f, 362.5f, 320f, (20 + h)), globals.GetGameModeAndDifficultyText(), new Color(0.2f, 0.1f, 0.05f, tempColor.a), false);
-        if (!(globals.s_use_achievements))
+        if (!globals.s_use_achievements)
         {
             return;
         }
@@ -727,7 +727,7 @@ public class gui_pause_menu : MonoBehaviour
                             prev_debug_pos = m_debug_pos;
                             m_debug_pos = GUI.HorizontalSlider(PlatformUtils.GuiRect(10, 360, 300, 22), m_debug_pos, 0f, level_length);
                             // Sub-unit slider jitter (0.5 or less) does not count as a change.
-                            if (!(Mathf.Abs((prev_debug_pos - m_debug_pos)) <= 0.5f))
+                            if (!(Mathf.Abs(prev_debug_pos - m_debug_pos) <= 0.5f))
                             {
                                 m_debug_pos_changed = true;
                             }

@@ -63,7 +63,7 @@ public class gui_shop : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		m_gui_my = (GUIMy)(gameObject.AddComponent(typeof(GUIMy)) as GUIMy);
+		m_gui_my = gameObject.AddComponent(typeof(GUIMy)) as GUIMy;
 		useGUILayout = false;
 		s_instance = this;
 		m_menu_type = eShopMenuType.SHOP_MENU_ITEMS;

@@ -39,8 +39,8 @@ public class gui_victory_finished_game_level : MonoBehaviour
 
 		// Standalone full-screen counts as already rated, so the rate prompt focus is never set up
 		// there.
-		if ((PlayerPrefs.HasKey("rate_this_app_done") || 
-			(PlatformUtils.IsStandalone() && Screen.fullScreen)))
+		if (PlayerPrefs.HasKey("rate_this_app_done") || 
+			(PlatformUtils.IsStandalone() && Screen.fullScreen))
 			m_rate_this_app_done = true;
 
 		if (PlayerPrefs.HasKey("finished_game_was_shown"))
