@@ -758,8 +758,7 @@ public class Achievements : MonoBehaviour
         {
             return;
         }
-        int i = 0;
-        for (i = 0; i < s_achievements.Length; i++)
+        for (int i = 0; i < s_achievements.Length; i++)
         {
             // Resets both flags in memory and deletes both keys, so a later LoadAchievements also
             // reads them as unset.

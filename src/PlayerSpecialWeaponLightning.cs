@@ -32,7 +32,6 @@ public class PlayerSpecialWeaponLightning : PlayerSpecialWeapon
     	player_controller.s_instance.UpdateSpecialWeaponTextures();
     	if (AudioListener.volume != 0)
     		lighting_sound.Play();
-    	RaycastHit hit_info = new RaycastHit();
     	Vector3 player_fwd = default(Vector3);
     	float special_weapon_len = 7.0f;
     	float special_weapon_timer = special_weapon_len;
@@ -40,7 +39,6 @@ public class PlayerSpecialWeaponLightning : PlayerSpecialWeapon
     	special_weapon_lighting.gameObject.active = true;
     	special_weapon_lighting.Emit(1);
     	emitter_transform = special_weapon_lighting.transform;
-    	ParticleRenderer particle_renderer = (ParticleRenderer)special_weapon_lighting.GetComponent(typeof(ParticleRenderer));
     	RaycastHit[] hits = null;
     	// The beam runs for 7 seconds, or stops early once something else clears this weapon's bit
     	// in the shared flags.

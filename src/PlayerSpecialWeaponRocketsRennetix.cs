@@ -20,7 +20,6 @@ public class PlayerSpecialWeaponRocketsRennetix : PlayerSpecialWeapon
     	PlatformUtils.LockFingerId();
     	PlatformUtils.ClearDoubleTapTimer();
     	Ray ray = new Ray();
-    	Vector3 my_dir = default(Vector3);
     	float isect_dist = 0.0f;
     	ray.origin = camera_movement.s_camera_transform.position;
     	ray.direction = camera_movement.s_camera_transform.forward;

@@ -364,7 +364,6 @@ public class globals : MonoBehaviour
 	public virtual int AddEnemy(GameObject enemy, eActiveEnemyType _enemy_type)
 	{
 		int i = 0;
-		int result;
 		while (i < 100)
 		{
 			if (m_enemies[i].m_enemy_go == null)
@@ -385,8 +384,7 @@ public class globals : MonoBehaviour
 			}
 			i += 1;
 		}
-		result = -1;
-		return result;
+		return -1;
 	}
 
 	public virtual void RemoveEnemy(int index)
@@ -530,7 +528,6 @@ public class globals : MonoBehaviour
 		if (_scale != 1f)
 		{
 			old_matrix = GUI.matrix;
-			pos = Vector3.zero;
 			// This offset keeps the rectangle's centre fixed while GUI.matrix scales around the
 			// origin. Example: x = 100, width = 40, scale 0.5 gives 100 * 0.5 + 40 * 0.5 * 0.5 =
 			// 60, and the centre at 120 maps back to 120.
@@ -631,7 +628,6 @@ public class globals : MonoBehaviour
 		if (_scale != 1f)
 		{
 			old_matrix = GUI.matrix;
-			pos = Vector3.zero;
 			pos = new Vector3(_rect.x * (1f - _scale) + _rect.width * (1f - _scale) * 0.5f, _rect.y * (1f - _scale) + _rect.height * (1f - _scale) * 0.5f, 0f);
 			GUI.matrix = Matrix4x4.TRS(pos, Quaternion.identity, new Vector3(_scale, _scale, _scale));
 		}
@@ -674,7 +670,6 @@ public class globals : MonoBehaviour
 		if (_scale != 1f)
 		{
 			old_matrix = GUI.matrix;
-			pos = Vector3.zero;
 			pos = new Vector3(_rect.x * (1f - _scale) + _rect.width * (1f - _scale) * 0.5f, _rect.y * (1f - _scale) + _rect.height * (1f - _scale) * 0.5f, 0f);
 			GUI.matrix = Matrix4x4.TRS(pos, Quaternion.identity, new Vector3(_scale, _scale, _scale));
 		}

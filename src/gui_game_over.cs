@@ -87,8 +87,7 @@ public class gui_game_over : MonoBehaviour
     public virtual void GUIRennetixGameOver()
     {
         GUIMy.BoxColored(PlatformUtils.GuiRectFull(), new Color(0, 0, 0, 0.75F));
-        Rect button_rect;
-        button_rect = new Rect();
+        Rect button_rect = new Rect();
         if (m_confirm_exit)
         {
             Rect confirm_rect = PlatformUtils.GuiRect(0, 100, 320, 277);

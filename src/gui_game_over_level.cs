@@ -155,8 +155,8 @@ public class gui_game_over_level : MonoBehaviour
         // The 1.5 scale pivots on the origin; shifting by -0.5 of the rect position and -0.25 of
         // its size centres the scaled title on the same spot. Example: x=0, width=320 gives -80,
         // so 320*1.5 spans -80..400, centred at 160.
-        Vector3 translation0 = new Vector3(-title_rect.x * 0.5F - title_rect.width * 0.25F, -title_rect.y * 0.5F - title_rect.height * 0.25F, 0f);
-        GUI.matrix = Matrix4x4.TRS(translation0, Quaternion.identity, new Vector3(1.5F, 1.5F, 1.5F));
+        Vector3 translation = new Vector3(-title_rect.x * 0.5F - title_rect.width * 0.25F, -title_rect.y * 0.5F - title_rect.height * 0.25F, 0f);
+        GUI.matrix = Matrix4x4.TRS(translation, Quaternion.identity, new Vector3(1.5F, 1.5F, 1.5F));
 
         globals.EmbosedText(title_rect, "Game over", new Color(0.0F, 0.0F, 0.0F, 1.0F));
         GUI.matrix = old_matrix;

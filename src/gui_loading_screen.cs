@@ -111,12 +111,11 @@ public class gui_loading_screen : MonoBehaviour
         {
             globals.ShadowTextSmall(PlatformUtils.GuiRect(0, 50, 320, 50), "Loading...", new Color(2.0F, 2.0F, 2.0F, 1.0F));
             Matrix4x4 old_matrix = GUI.matrix;
-            Vector3 translation0 = Vector3.zero;
             // Landscape moves the mission line up from 375 to 360 and narrows it from 60 to 45.
             Rect mission_rect = PlatformUtils.GuiRect(0, (!PlatformUtils.IsLandscape()) ? 375 : 360, 320, (!PlatformUtils.IsLandscape()) ? 60 : 45);
             // Same 1.5 scale centring as the game-over title.
-            translation0 = new Vector3(-mission_rect.x * 0.5F - mission_rect.width * 0.25F, -mission_rect.y * 0.5F - mission_rect.height * 0.25F, 0f);
-            GUI.matrix = Matrix4x4.TRS(translation0, Quaternion.identity, new Vector3(1.5F, 1.5F, 1.5F));
+            Vector3 translation = new Vector3(-mission_rect.x * 0.5F - mission_rect.width * 0.25F, -mission_rect.y * 0.5F - mission_rect.height * 0.25F, 0f);
+            GUI.matrix = Matrix4x4.TRS(translation, Quaternion.identity, new Vector3(1.5F, 1.5F, 1.5F));
             globals.EmbosedText(mission_rect, m_mission_name, new Color(0.0F, 0.0F, 0.0F, 1.0F), false);
             GUI.matrix = old_matrix;
             globals.EmbosedText(PlatformUtils.GuiRect(0, (!PlatformUtils.IsLandscape()) ? 440f : 425f, 320f, 40f), globals.GetGameModeAndDifficultyText(), new Color(0.2F, 0.1F, 0.05F, 1.0F));

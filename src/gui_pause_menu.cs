@@ -628,10 +628,8 @@ public class gui_pause_menu : MonoBehaviour
         }
         AchievementMy achi = null;
         int counter = 1;
-        int i = default(int);
-        int ind_achi_y = -1;
         int ind_achi_w = 17;
-        for (i = 0; i < Achievements.s_achievements.Length; i++)
+        for (int i = 0; i < Achievements.s_achievements.Length; i++)
         {
             achi = Achievements.s_achievements[i];
             if (achi.mission_ix == globals.s_mission_ix && (int)achi.game_mode == globals.s_game_mode)
@@ -642,7 +640,6 @@ public class gui_pause_menu : MonoBehaviour
                     GUI.color = new Color(1f, 1f, 1f, tempColor.a);
                     GUI.DrawTexture(PlatformUtils.GuiRect(10f, (ind_y + (h * 0.5f)), ind_achi_w, ind_achi_w), gui_shop.s_instance.shop_star);
                     globals.ShadowTextSmall(PlatformUtils.GuiRect((10 + ind_achi_w + 5), ind_y, (320 - ind_achi_w - 5), (ind_achi_w + h)), achi.text_1, new Color(1.5f, 0.9f, 0f, 2f), eTextAlign.TA_LEFT, false);
-                    ind_achi_y++;
                 }
                 else
                 {

@@ -568,7 +568,6 @@ public class gui_shop : MonoBehaviour
 		}
 		GUI.DrawTexture(PlatformUtils.GuiRect(0, 0, 320, 480), shop_background);
 		GUIMy.Rectangle(PlatformUtils.GuiRect(0, 0, 320, 480));
-		int screen_pos_y = (int)(PlatformUtils.GetScreenHeight() - Input.mousePosition.y);
 		// Both the scroll content height and the viewport shrink by the same item shift, so the
 		// list keeps its scroll range. With a shift of 46, content is 204 and the viewport is 278.
 		int max_scroll_pos_y = 250 - s_rennetix_y_shift_items;

@@ -25,7 +25,6 @@ public class mesh_waves : MonoBehaviour
 		Mesh mm = ((MeshFilter) GetComponent(typeof(MeshFilter))).sharedMesh;
 
 		Vector3[] vertices = mm.vertices;
-		Vector3[] normals = mm.normals;
 
 		for (int ii=0; ii<vertices.Length; ii++) {
 			// Each vertex phase is offset by 2 radians per index. The phase is wrapped to [0, 2π]

@@ -54,7 +54,6 @@ public class particle_damage : MonoBehaviour
 			
 			// Pass on the particle-changes made above
 			if( damaged) m_particle_emitter.particles = particles;
-			particles = null;
 		}
 	}
 };
