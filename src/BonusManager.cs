@@ -125,11 +125,11 @@ public class BonusManager : MonoBehaviour
     /// </summary>
     public virtual IEnumerator SpawnMultiBonus(eBonusType bonus_type, Vector3 spawn_pos)
     {
-        if (globals.s_game_mode == 0)
+        if (globals.s_game_mode == (int)eGameMode.GM_ARCADE)
             SpawnBonus(eBonusType.BONUS_COIN_200, spawn_pos, false, bonus_type == eBonusType.BONUS_BOSS_10);
         // BOSS_5 drops 4, or 2 outside game mode 0; any other type drops 7. Even indices give
         // health and odd ones 50-coin pieces, so 7 gives 4 health and 3 coins.
-        var bonus_cnt = bonus_type != eBonusType.BONUS_BOSS_5 ? 7 : (globals.s_game_mode != 0 ? 2 : 4);
+        var bonus_cnt = bonus_type != eBonusType.BONUS_BOSS_5 ? 7 : (globals.s_game_mode != (int)eGameMode.GM_ARCADE ? 2 : 4);
         for (var i = 0; i < bonus_cnt; ++i)
         {
             SpawnBonus(i % 2 == 0 ? eBonusType.BONUS_HEALTH : eBonusType.BONUS_COIN_50,
@@ -334,25 +334,25 @@ public class BonusManager : MonoBehaviour
                     life_cnt -= 1;
                     m_spawned_cnt = 2;
                 }
-                else if (sw_rockets_cnt != 0 && player_controller.s_instance.special_weapons[1].CanUpgrade() && m_spawned_cnt <= 1 && level_length < m_sw_rockets_spawn_dist * sw_rockets_cnt && !BonusParticler.s_instance.IsBonusTypeSpawned(eBonusType.BONUS_SW_ROCKETS))
+                else if (sw_rockets_cnt != 0 && player_controller.s_instance.special_weapons[(int)eSpecialWeaponType.SW_ROCKETS].CanUpgrade() && m_spawned_cnt <= 1 && level_length < m_sw_rockets_spawn_dist * sw_rockets_cnt && !BonusParticler.s_instance.IsBonusTypeSpawned(eBonusType.BONUS_SW_ROCKETS))
                 {
                     bonus_type = eBonusType.BONUS_SW_ROCKETS;
                     sw_rockets_cnt -= 1;
                     m_spawned_cnt = 2;
                 }
-                else if (sw_timewarp_cnt != 0 && player_controller.s_instance.special_weapons[0].CanUpgrade() && m_spawned_cnt <= 1 && level_length < m_sw_timewarp_spawn_dist * sw_timewarp_cnt && !BonusParticler.s_instance.IsBonusTypeSpawned(eBonusType.BONUS_SW_TIMEWARP))
+                else if (sw_timewarp_cnt != 0 && player_controller.s_instance.special_weapons[(int)eSpecialWeaponType.SW_TIMEWARP].CanUpgrade() && m_spawned_cnt <= 1 && level_length < m_sw_timewarp_spawn_dist * sw_timewarp_cnt && !BonusParticler.s_instance.IsBonusTypeSpawned(eBonusType.BONUS_SW_TIMEWARP))
                 {
                     bonus_type = eBonusType.BONUS_SW_TIMEWARP;
                     sw_timewarp_cnt -= 1;
                     m_spawned_cnt = 2;
                 }
-                else if (sw_lighting_cnt != 0 && player_controller.s_instance.special_weapons[2].CanUpgrade() && m_spawned_cnt <= 1 && level_length < m_sw_lighting_spawn_dist * sw_lighting_cnt && !BonusParticler.s_instance.IsBonusTypeSpawned(eBonusType.BONUS_SW_LIGHTING))
+                else if (sw_lighting_cnt != 0 && player_controller.s_instance.special_weapons[(int)eSpecialWeaponType.SW_LIGHTING].CanUpgrade() && m_spawned_cnt <= 1 && level_length < m_sw_lighting_spawn_dist * sw_lighting_cnt && !BonusParticler.s_instance.IsBonusTypeSpawned(eBonusType.BONUS_SW_LIGHTING))
                 {
                     bonus_type = eBonusType.BONUS_SW_LIGHTING;
                     sw_lighting_cnt -= 1;
                     m_spawned_cnt = 2;
                 }
-                else if (sw_shield_cnt != 0 && player_controller.s_instance.special_weapons[3].CanUpgrade() && m_spawned_cnt <= 1 && level_length < m_sw_shield_spawn_dist * sw_shield_cnt && !BonusParticler.s_instance.IsBonusTypeSpawned(eBonusType.BONUS_SW_SHIELD))
+                else if (sw_shield_cnt != 0 && player_controller.s_instance.special_weapons[(int)eSpecialWeaponType.SW_SHIELD].CanUpgrade() && m_spawned_cnt <= 1 && level_length < m_sw_shield_spawn_dist * sw_shield_cnt && !BonusParticler.s_instance.IsBonusTypeSpawned(eBonusType.BONUS_SW_SHIELD))
                 {
                     bonus_type = eBonusType.BONUS_SW_SHIELD;
                     sw_shield_cnt -= 1;

@@ -213,7 +213,7 @@ public class globals : MonoBehaviour
 		if (s_use_achievements)
 		{
 			Achievements.PrepareAchievementsForLevel();
-			if (s_game_mode == 0)
+			if (s_game_mode == (int)eGameMode.GM_ARCADE)
 			{
 				StartCoroutine_Auto(CheckAchievementsInGame());
 			}
@@ -373,11 +373,11 @@ public class globals : MonoBehaviour
 				m_enemies_count[(int)_enemy_type] = m_enemies_count[(int)_enemy_type] + 1;
 				if (m_enemies[i].IsPlayerSide())
 				{
-					m_enemies_count[7] = m_enemies_count[7] + 1;
+					m_enemies_count[(int)eActiveEnemyType.AET_PLAYER_ALL] = m_enemies_count[(int)eActiveEnemyType.AET_PLAYER_ALL] + 1;
 				}
 				else
 				{
-					m_enemies_count[4] = m_enemies_count[4] + 1;
+					m_enemies_count[(int)eActiveEnemyType.AET_ENEMY_ALL] = m_enemies_count[(int)eActiveEnemyType.AET_ENEMY_ALL] + 1;
 				}
 				m_enemies_count[8] = m_enemies_count[8] + 1;
 				return i;
@@ -397,11 +397,11 @@ public class globals : MonoBehaviour
 			m_enemies_count[(int)m_enemies[index].m_enemy_type] = m_enemies_count[(int)m_enemies[index].m_enemy_type] - 1;
 			if (m_enemies[index].IsPlayerSide())
 			{
-				m_enemies_count[7] = m_enemies_count[7] - 1;
+				m_enemies_count[(int)eActiveEnemyType.AET_PLAYER_ALL] = m_enemies_count[(int)eActiveEnemyType.AET_PLAYER_ALL] - 1;
 			}
 			else
 			{
-				m_enemies_count[4] = m_enemies_count[4] - 1;
+				m_enemies_count[(int)eActiveEnemyType.AET_ENEMY_ALL] = m_enemies_count[(int)eActiveEnemyType.AET_ENEMY_ALL] - 1;
 			}
 			m_enemies_count[8] = m_enemies_count[8] - 1;
 		}
@@ -731,23 +731,23 @@ public class globals : MonoBehaviour
 		{
 			if (s_stats_enemy_type[(int)_enemy_type] == 1)
 			{
-				s_stats_killed[27] = s_stats_killed[27] + 1;
-				s_stats_overall_killed[27] = s_stats_overall_killed[27] + 1;
+				s_stats_killed[(int)eEnemyType.ET_AIR_ENEMY] = s_stats_killed[(int)eEnemyType.ET_AIR_ENEMY] + 1;
+				s_stats_overall_killed[(int)eEnemyType.ET_AIR_ENEMY] = s_stats_overall_killed[(int)eEnemyType.ET_AIR_ENEMY] + 1;
 			}
 			else
 			{
-				s_stats_killed[28] = s_stats_killed[28] + 1;
-				s_stats_overall_killed[28] = s_stats_overall_killed[28] + 1;
+				s_stats_killed[(int)eEnemyType.ET_GROUND_ENEMY] = s_stats_killed[(int)eEnemyType.ET_GROUND_ENEMY] + 1;
+				s_stats_overall_killed[(int)eEnemyType.ET_GROUND_ENEMY] = s_stats_overall_killed[(int)eEnemyType.ET_GROUND_ENEMY] + 1;
 			}
 			// While time warp is active, the kill is also credited to weapon slot 6, on top of any
 			// current weapon.
 			if ((PlayerSpecialWeapon.s_special_weapons_flags & PlayerSpecialWeapon.SW_FLAG_TIMEWARP) != 0)
 			{
-				s_stats_killing_weapon[6] = s_stats_killing_weapon[6] + 1;
-				s_stats_overall_killing_weapon[6] = s_stats_overall_killing_weapon[6] + 1;
+				s_stats_killing_weapon[(int)eStatsWeaponType.SWT_TIMEWARP] = s_stats_killing_weapon[(int)eStatsWeaponType.SWT_TIMEWARP] + 1;
+				s_stats_overall_killing_weapon[(int)eStatsWeaponType.SWT_TIMEWARP] = s_stats_overall_killing_weapon[(int)eStatsWeaponType.SWT_TIMEWARP] + 1;
 			}
-			s_stats_killed[29] = s_stats_killed[29] + 1;
-			s_stats_overall_killed[29] = s_stats_overall_killed[29] + 1;
+			s_stats_killed[(int)eEnemyType.ET_ENEMY] = s_stats_killed[(int)eEnemyType.ET_ENEMY] + 1;
+			s_stats_overall_killed[(int)eEnemyType.ET_ENEMY] = s_stats_overall_killed[(int)eEnemyType.ET_ENEMY] + 1;
 			if (s_weapon_type != eStatsWeaponType.SWT_NONE)
 			{
 				s_stats_killing_weapon[(int)s_weapon_type] = s_stats_killing_weapon[(int)s_weapon_type] + 1;
@@ -772,7 +772,7 @@ public class globals : MonoBehaviour
 		s_stats_spawned[(int)_enemy_type] = s_stats_spawned[(int)_enemy_type] + 1;
 		// The spawn total is only kept in survival mode, so outside survival the kill percentage
 		// stays 0.
-		if (s_game_mode == 1)
+		if (s_game_mode == (int)eGameMode.GM_SURVIVE)
 		{
 			s_spawned_enemies_count++;
 		}
@@ -826,7 +826,7 @@ public class globals : MonoBehaviour
 			i += 1;
 		}
 		PlayerPrefs.SetInt("stdestr" + GetGMSufix(), s_destroyed_enemies_count);
-		if (s_game_mode == 1)
+		if (s_game_mode == (int)eGameMode.GM_SURVIVE)
 		{
 			PlayerPrefs.SetInt("stspawn" + GetGMSufix(), s_spawned_enemies_count);
 		}
@@ -948,7 +948,7 @@ public class globals : MonoBehaviour
 			i += 1;
 		}
 		s_destroyed_enemies_count = PlayerPrefs.GetInt("stdestr" + GetGMSufix(), 0);
-		if (s_game_mode == 1)
+		if (s_game_mode == (int)eGameMode.GM_SURVIVE)
 		{
 			s_spawned_enemies_count = PlayerPrefs.GetInt("stspawn" + GetGMSufix(), 0);
 		}
@@ -965,25 +965,25 @@ public class globals : MonoBehaviour
 
 	public static void StatsRecalcEnemies()
 	{
-		s_stats_overall_killed[27] = 0;
-		s_stats_overall_killed[28] = 0;
-		s_stats_killed[27] = 0;
-		s_stats_killed[28] = 0;
+		s_stats_overall_killed[(int)eEnemyType.ET_AIR_ENEMY] = 0;
+		s_stats_overall_killed[(int)eEnemyType.ET_GROUND_ENEMY] = 0;
+		s_stats_killed[(int)eEnemyType.ET_AIR_ENEMY] = 0;
+		s_stats_killed[(int)eEnemyType.ET_GROUND_ENEMY] = 0;
 		for (int i = 0; i < 26; i++)
 		{
 			if (s_stats_enemy_type[i] == 0)
 			{
-				s_stats_killed[28] = s_stats_killed[28] + s_stats_killed[i];
-				s_stats_overall_killed[28] = s_stats_overall_killed[28] + s_stats_overall_killed[i];
+				s_stats_killed[(int)eEnemyType.ET_GROUND_ENEMY] = s_stats_killed[(int)eEnemyType.ET_GROUND_ENEMY] + s_stats_killed[i];
+				s_stats_overall_killed[(int)eEnemyType.ET_GROUND_ENEMY] = s_stats_overall_killed[(int)eEnemyType.ET_GROUND_ENEMY] + s_stats_overall_killed[i];
 			}
 			else if (s_stats_enemy_type[i] == 1)
 			{
-				s_stats_killed[27] = s_stats_killed[27] + s_stats_killed[i];
-				s_stats_overall_killed[27] = s_stats_overall_killed[27] + s_stats_overall_killed[i];
+				s_stats_killed[(int)eEnemyType.ET_AIR_ENEMY] = s_stats_killed[(int)eEnemyType.ET_AIR_ENEMY] + s_stats_killed[i];
+				s_stats_overall_killed[(int)eEnemyType.ET_AIR_ENEMY] = s_stats_overall_killed[(int)eEnemyType.ET_AIR_ENEMY] + s_stats_overall_killed[i];
 			}
 		}
-		s_stats_killed[29] = s_stats_killed[27] + s_stats_killed[28];
-		s_stats_overall_killed[29] = s_stats_overall_killed[27] + s_stats_overall_killed[28];
+		s_stats_killed[(int)eEnemyType.ET_ENEMY] = s_stats_killed[(int)eEnemyType.ET_AIR_ENEMY] + s_stats_killed[(int)eEnemyType.ET_GROUND_ENEMY];
+		s_stats_overall_killed[(int)eEnemyType.ET_ENEMY] = s_stats_overall_killed[(int)eEnemyType.ET_AIR_ENEMY] + s_stats_overall_killed[(int)eEnemyType.ET_GROUND_ENEMY];
 	}
 
 	public static void ClearStatistics()
@@ -1010,12 +1010,12 @@ public class globals : MonoBehaviour
 
 	public static bool IsArcade()
 	{
-		return s_game_mode == 0;
+		return s_game_mode == (int)eGameMode.GM_ARCADE;
 	}
 
 	public static bool IsSurvival()
 	{
-		return s_game_mode == 1;
+		return s_game_mode == (int)eGameMode.GM_SURVIVE;
 	}
 
 	public static string GetDifficultyText()
@@ -1025,7 +1025,7 @@ public class globals : MonoBehaviour
 
 	public static string GetGameModeAndDifficultyText()
 	{
-		return (!s_rennetix_version) ? ((s_game_mode != 0) ? "Survival" : "Arcade") + GetDifficultyText() : GetDifficultyText();
+		return (!s_rennetix_version) ? ((s_game_mode != (int)eGameMode.GM_ARCADE) ? "Survival" : "Arcade") + GetDifficultyText() : GetDifficultyText();
 	}
 
 	public static string GetMissionName()

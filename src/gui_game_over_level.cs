@@ -134,7 +134,7 @@ public class gui_game_over_level : MonoBehaviour
                 gui_game_over_texture = null;
                 Resources.UnloadUnusedAssets();
             }
-            globals.LoadLevelMy(1, false);
+            globals.LoadLevelMy(globals.s_mainmenu_level_ix, false);
             return;
         }
         

@@ -644,10 +644,10 @@ public class gui_shop : MonoBehaviour
 			// Special weapon array indices do not follow slot order: slot 7 reads index 0, slot 9
 			// reads index 2, slot 8 reads index 3 and slot 10 reads index 1. Each slot is kept
 			// paired with its own array element.
-			ShowItemButton(7, player_controller.s_instance.special_weapons[0].upgrade, item_row, 0);
-			ShowItemButton(9, player_controller.s_instance.special_weapons[2].upgrade, item_row, 1);
+			ShowItemButton(7, player_controller.s_instance.special_weapons[(int)eSpecialWeaponType.SW_TIMEWARP].upgrade, item_row, 0);
+			ShowItemButton(9, player_controller.s_instance.special_weapons[(int)eSpecialWeaponType.SW_LIGHTING].upgrade, item_row, 1);
 			item_row++;
-			ShowItemButton(8, player_controller.s_instance.special_weapons[3].upgrade, item_row, 0);
+			ShowItemButton(8, player_controller.s_instance.special_weapons[(int)eSpecialWeaponType.SW_SHIELD].upgrade, item_row, 0);
 			bool prev_enabled_state = GUI.enabled;
 			// During the super-rockets tutorial step, only the slot 10 button is enabled, and only
 			// in state 2, so the player can tap nothing else.
@@ -658,7 +658,7 @@ public class gui_shop : MonoBehaviour
 				globals.EmbosedTextSmall(PlatformUtils.GuiRect(0, 100, 320, 50), "Unlock / buy super bomb at once", new Color(1f, 1f, 1f, 1f), gui_pause_menu.s_tutorial_color_text_bkg, true, gui_pause_menu.s_tutorial_text_size);
 				GUI.enabled = m_state == 2;
 			}
-			ShowItemButton(10, player_controller.s_instance.special_weapons[1].upgrade, item_row, 1);
+			ShowItemButton(10, player_controller.s_instance.special_weapons[(int)eSpecialWeaponType.SW_ROCKETS].upgrade, item_row, 1);
 			if (gui_pause_menu.s_tutorial_state == TutorialState.TS_SHOP_SELECT_SUPER_ROCKETS)
 			{
 				GUI.enabled = prev_enabled_state;

@@ -195,7 +195,7 @@ public class gui_victory_finished_game_level : MonoBehaviour
 			AdsUtils.HideAds();
 			if(!s_from_main_menu)
 				gui_main_menu.s_game_over = true;
-			globals.LoadLevelMy( 1, false);
+			globals.LoadLevelMy( globals.s_mainmenu_level_ix, false);
 		}
 		else if( m_load_next_level)
 		{

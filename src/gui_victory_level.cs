@@ -141,7 +141,7 @@ public class gui_victory_level : MonoBehaviour
 		// Loads scene 1 from OnGUI once Continue is pressed, repeating every GUI event until the
 		// scene changes.
 		if( m_load_next_level)
-			globals.LoadLevelMy( 1, false);
+			globals.LoadLevelMy( globals.s_mainmenu_level_ix, false);
 		else
 		{
 			GUI.Label(PlatformUtils.GuiRect(160, 240, 20, 20)," ");

@@ -1797,11 +1797,11 @@ public class player_controller : MonoBehaviour
 				if(weapon_upgrade > 0)
 					BonusManager.s_instance.SpawnRennetixMultiBonus(eBonusType.BONUS_WEAPON, weapon_upgrade);
 				
-				if(special_weapons_slots[1].upgrade > 0)
-					BonusManager.s_instance.SpawnRennetixMultiBonus(eBonusType.BONUS_SW_ROCKETS, special_weapons_slots[1].upgrade);
+				if(special_weapons_slots[(int)eSpecialWeaponType.SW_ROCKETS].upgrade > 0)
+					BonusManager.s_instance.SpawnRennetixMultiBonus(eBonusType.BONUS_SW_ROCKETS, special_weapons_slots[(int)eSpecialWeaponType.SW_ROCKETS].upgrade);
 					
 				weapon_upgrade = 0;
-				special_weapons_slots[1].upgrade = 0;
+				special_weapons_slots[(int)eSpecialWeaponType.SW_ROCKETS].upgrade = 0;
 				UpdateSpecialWeaponTextures();
 			}
 			//иначе первичное ружье минус 1
@@ -2918,7 +2918,7 @@ public class player_controller : MonoBehaviour
 			if(!s_instance.alive)
 				return;
 			
-			s_instance.ShowInfoText(TextsLibrary.s_texts[1], true, null);
+			s_instance.ShowInfoText(TextsLibrary.s_texts[(int)TextID.TEXT_CHECK_POINT], true, null);
 		}
 		
 		// The level index is stored before the save coroutine, which waits 0.25 s for mid-level
