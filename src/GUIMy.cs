@@ -350,15 +350,15 @@ public class GUIMy : MonoBehaviour {
 	public static Texture LoadGUITexture(String _texture_name) {
 		if (PlatformUtils.IsLandscape()) {
 			Texture result = null;
-			String res = globals.s_chinese_version ? "_CHN/" : "_ENG/";
+			String lang_folder = globals.s_chinese_version ? "_CHN/" : "_ENG/";
 
 			if (PlatformUtils.IsStandalone()) {
-				result = (Texture2D)Resources.Load("_GuiMac/" + res + _texture_name, typeof(Texture2D));
+				result = (Texture2D)Resources.Load("_GuiMac/" + lang_folder + _texture_name, typeof(Texture2D));
 
 				if (!result)
 					result = (Texture2D)Resources.Load("_GuiMac/" + _texture_name, typeof(Texture2D));
 			} else if (globals.s_sony_xperia) {
-				result = (Texture2D)Resources.Load("_GuiXperiaPlay/" + res + _texture_name,
+				result = (Texture2D)Resources.Load("_GuiXperiaPlay/" + lang_folder + _texture_name,
 				typeof(Texture2D));
 
 				if (!result)
@@ -366,7 +366,7 @@ public class GUIMy : MonoBehaviour {
 			}
 
 			if (!result)
-				result = (Texture2D)Resources.Load("_GuiWide/" + res + _texture_name, typeof(Texture2D));
+				result = (Texture2D)Resources.Load("_GuiWide/" + lang_folder + _texture_name, typeof(Texture2D));
 
 			if (!result)
 				result = (Texture2D)Resources.Load("_GuiWide/" + _texture_name, typeof(Texture2D));

@@ -87,11 +87,11 @@ public class ShopRennetixData
         {
             // Coins are grouped by thousands with a space and the last group padded to three
             // digits: 1500 gives "1 500", 42 gives "042", 12000 gives "12 000".
-            string _coins = (coins < 1000 ? string.Empty : ((coins / 1000) + " ")) + (coins % 1000).ToString("d3");
+            string coins_text = (coins < 1000 ? string.Empty : ((coins / 1000) + " ")) + (coins % 1000).ToString("d3");
 
             // Only the three coin packs get a generated label; every other item uses its localized
             // item_name.
-            return string.Concat(TextsLibrary.LocalizeText("Coins:"), " ", _coins);
+            return string.Concat(TextsLibrary.LocalizeText("Coins:"), " ", coins_text);
         }
         else
         {

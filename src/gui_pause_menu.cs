@@ -831,8 +831,8 @@ public class gui_pause_menu : MonoBehaviour
             {
                 // The super rockets highlight is a square of 0.11 of the screen height in the
                 // bottom-right corner.
-                float shop_width = (PlatformUtils.GetScreenHeight() * 0.11f);
-                Rect ind_rect = new Rect((PlatformUtils.GetScreenWidth() - shop_width), (PlatformUtils.GetScreenHeight() - shop_width), shop_width, shop_width);
+                float icon_width = (PlatformUtils.GetScreenHeight() * 0.11f);
+                Rect ind_rect = new Rect((PlatformUtils.GetScreenWidth() - icon_width), (PlatformUtils.GetScreenHeight() - icon_width), icon_width, icon_width);
                 globals.EmbosedTextSmall(PlatformUtils.GuiRect(0f, 400f, 320f, 50f), "Click to shoot super bomb", new Color(1f, 1f, 1f, 1f), s_tutorial_color_text_bkg, true, s_tutorial_text_size);
                 if (super_rockets_icon_texture)
                 {
@@ -842,7 +842,7 @@ public class gui_pause_menu : MonoBehaviour
                 }
                 if (hand_icon_texture && m_state == 2)
                 {
-                    GUI.DrawTexture(new Rect((PlatformUtils.GetScreenWidth() - shop_width), (PlatformUtils.GetScreenHeight() - (shop_width * 0.75f)), shop_width, shop_width), hand_icon_texture);
+                    GUI.DrawTexture(new Rect((PlatformUtils.GetScreenWidth() - icon_width), (PlatformUtils.GetScreenHeight() - (icon_width * 0.75f)), icon_width, icon_width), hand_icon_texture);
                 }
                 if (GUI.Button(ind_rect, string.Empty, new GUIStyle("button_hidden_icon")))
                 {

@@ -52,8 +52,8 @@ public class gui_victory_finished_game_level : MonoBehaviour
 		{
 			for(int ii = 0; ii < screen_textures.Length ; ii++)
 			{
-				Texture tt = GUIMy.LoadGUITexture(screen_textures[ii].name);
-				if(tt) screen_textures[ii] = tt;
+				Texture texture = GUIMy.LoadGUITexture(screen_textures[ii].name);
+				if(texture) screen_textures[ii] = texture;
 			}
 			Resources.UnloadUnusedAssets();
 		}

@@ -75,8 +75,8 @@ public class gui_victory_level : MonoBehaviour
 		
 		if(globals.s_chinese_version || PlatformUtils.IsLandscape())
 		{
-			Texture tt = GUIMy.LoadGUITexture(gui_victory_texture.name);
-			if(tt) gui_victory_texture = tt;
+			Texture texture = GUIMy.LoadGUITexture(gui_victory_texture.name);
+			if(texture) gui_victory_texture = texture;
 		}
 		
 		// When this mission scored below its earlier best, the stored total is lowered by the gap:

@@ -22,9 +22,9 @@ public class mesh_waves : MonoBehaviour
 		
 	public virtual void  Update () {
 		
-		Mesh mm = ((MeshFilter) GetComponent(typeof(MeshFilter))).sharedMesh;
+		Mesh mesh = ((MeshFilter) GetComponent(typeof(MeshFilter))).sharedMesh;
 
-		Vector3[] vertices = mm.vertices;
+		Vector3[] vertices = mesh.vertices;
 
 		for (int ii=0; ii<vertices.Length; ii++) {
 			// Each vertex phase is offset by 2 radians per index. The phase is wrapped to [0, 2π]
@@ -32,8 +32,8 @@ public class mesh_waves : MonoBehaviour
 			vertices[ii].y = sin_table[ (int)Mathf.Floor( Mathf.Rad2Deg*Mathf.Repeat(waves_speedor*Time.time+ii*2, 2.0f*Mathf.PI)) % 360]*waves_heightor;
 		}
 
-		mm.vertices = vertices;
+		mesh.vertices = vertices;
 		// The edited heights change surface slopes, so normals must be rebuilt for lighting.
-		mm.RecalculateNormals ();
+		mesh.RecalculateNormals ();
 	}
 };

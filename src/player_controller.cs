@@ -779,10 +779,10 @@ public class player_controller : MonoBehaviour
 			if(gui_fps)
 			{
 				// Shows elapsed flight time as scroll distance over scroll speed; speeds of 0.1 or
-				// less show 0 instead of dividing by a tiny number. distance_int / 60 is integer
+				// less show 0 instead of dividing by a tiny number. elapsed_sec / 60 is integer
 				// division before Ceil, so 125 seconds shows as 2:05.
-				int distance_int = (int)(camera_movement.s_speed <= 0.1f ? 0 : (camera_movement.s_camera_transform.position.z - cam_start_position.z) / camera_movement.s_speed);
-				gui_fps.text = "FPS: 30       Time: " + Mathf.Ceil(distance_int / 60).ToString() + ":" + (distance_int % 60).ToString("d2");
+				int elapsed_sec = (int)(camera_movement.s_speed <= 0.1f ? 0 : (camera_movement.s_camera_transform.position.z - cam_start_position.z) / camera_movement.s_speed);
+				gui_fps.text = "FPS: 30       Time: " + Mathf.Ceil(elapsed_sec / 60).ToString() + ":" + (elapsed_sec % 60).ToString("d2");
 			}
 			
 			m_cam_transform.position = camera_movement.s_prev_cam_pos;
@@ -833,8 +833,8 @@ public class player_controller : MonoBehaviour
 					{
 						int			fps = (int)(frames_cnt / frames_time);
 						
-						int distance_int = (int)(camera_movement.s_speed <= 0.1f ? 0 : (camera_movement.s_camera_transform.position.z - cam_start_position.z) / camera_movement.s_speed);
-						gui_fps.text = "FPS: " + fps + "       Time: " + Mathf.Ceil(distance_int / 60).ToString() + ":" + (distance_int % 60).ToString("d2") 
+						int elapsed_sec = (int)(camera_movement.s_speed <= 0.1f ? 0 : (camera_movement.s_camera_transform.position.z - cam_start_position.z) / camera_movement.s_speed);
+						gui_fps.text = "FPS: " + fps + "       Time: " + Mathf.Ceil(elapsed_sec / 60).ToString() + ":" + (elapsed_sec % 60).ToString("d2") 
 						+ "     Diff: " + globals.s_difficulty
 						+ "    Kill: " + globals.GetKillPercentage() + " %"
 									+ " D:" + globals.s_destroyed_enemies_count + " S:" + globals.s_spawned_enemies_count
@@ -2671,8 +2671,8 @@ public class player_controller : MonoBehaviour
 
 		gui_game_over.s_instance.gameObject.active = true;
 		
-		int				distance_int = (int)(camera_movement.s_speed <= 0.1f ? 0 : (camera_movement.s_camera_pos.z - cam_start_position.z) / camera_movement.s_speed);
-		BillingSystem.PostGameStats("GameOver", distance_int);
+		int				elapsed_sec = (int)(camera_movement.s_speed <= 0.1f ? 0 : (camera_movement.s_camera_pos.z - cam_start_position.z) / camera_movement.s_speed);
+		BillingSystem.PostGameStats("GameOver", elapsed_sec);
 	}
 	
 	public virtual IEnumerator OnLevelWin()
@@ -2738,19 +2738,19 @@ public class player_controller : MonoBehaviour
 	{
 		// The fill is remaining reload time times fire rate. In landscape, 36.575 is half the full
 		// width 0.55 * 133 = 73.15.
-		float				coord_x = active_weapons_2.GetBombReloadTimer() * active_weapons_2.cannon_firerate;
+		float				reload_fill = active_weapons_2.GetBombReloadTimer() * active_weapons_2.cannon_firerate;
 		
 		if(PlatformUtils.IsLandscape())
 		{
 			gui_bomb_reload_bar.Location = new Vector2(120 * GUIMy.s_wide_scale -
-													36.575f * coord_x * GUIMy.s_wide_scale + m_gui_shift_x, 253 * GUIMy.s_wide_scale);
+													36.575f * reload_fill * GUIMy.s_wide_scale + m_gui_shift_x, 253 * GUIMy.s_wide_scale);
 			gui_bomb_reload_bar.Scale = new Vector2(1.0f, GUIMy.s_wide_scale * 1.1f);
-			gui_bomb_reload_bar.Width = (int)(0.55f * 133 * GUIMy.s_wide_scale * coord_x);
+			gui_bomb_reload_bar.Width = (int)(0.55f * 133 * GUIMy.s_wide_scale * reload_fill);
 		}
 		else
 		{
-			gui_bomb_reload_bar.Location = new Vector2(621.5f - (66.5f - m_gui_shift_x * 0.25f) * coord_x - m_gui_shift_x, 75);
-			gui_bomb_reload_bar.Width = (int)((66.5f - m_gui_shift_x * 0.25f) * 2 * coord_x);
+			gui_bomb_reload_bar.Location = new Vector2(621.5f - (66.5f - m_gui_shift_x * 0.25f) * reload_fill - m_gui_shift_x, 75);
+			gui_bomb_reload_bar.Width = (int)((66.5f - m_gui_shift_x * 0.25f) * 2 * reload_fill);
 		}
 
 		
