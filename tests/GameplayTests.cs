@@ -1,4 +1,4 @@
-// Jobs 6-10: flying, weapons, special weapons, damage and lives, bonuses, in a mission scene
+// Flying, weapons, special weapons, damage and lives, bonuses, in a mission scene
 // started directly (StartAt(5) with the menu not initialised: the world runs at once).
 using UnityEngine;
 using Xunit;

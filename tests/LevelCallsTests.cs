@@ -1,4 +1,4 @@
-// Jobs 20-23, 26-30 and 32: the calls level objects make, on a mission as the host starts it; and
+// The calls level objects make, on a mission as the host starts it; and
 // the layout, finger and key rules of PlatformUtils and InputMy.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 24 and 25: the destroyed counters and the animation helpers, on objects as a level holds them.
+// The destroyed counters and the animation helpers, on objects as a level holds them.
 using System.Linq;
 using UnityEngine;
 using Xunit;

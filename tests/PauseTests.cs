@@ -1,4 +1,4 @@
-// Jobs 11-16: the pause menu with its settings page, the shop and its tutorial, the full-version
+// The pause menu with its settings page, the shop and its tutorial, the full-version
 // offer, billing and the checkpoints, in a mission as the host plays it.
 using System;
 using System.IO;

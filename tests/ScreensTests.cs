@@ -1,5 +1,5 @@
-// Jobs 1-5 and 17-19: the screens and flows as the host runs them (the Chinese build's texts), the
-// menu checks of the menus issue, and the text table.
+// The screens and flows as the host runs them (the Chinese build's texts), the main menu's
+// checks, and the text table.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -64,7 +64,7 @@ public class ScreensTests : TestScene
 		Assert.True(gui_victory_finished_game_level.s_from_main_menu);
 	}
 
-	// The menus issue: from the menu a mission starts behind the plane selection.
+	// From the menu a mission starts behind the plane selection.
 	[Fact]
 	public void MenuStartsAnUnlockedMissionBehindThePlaneSelection()
 	{
@@ -98,7 +98,7 @@ public class ScreensTests : TestScene
 		Assert.Equal(8, Engine.LoadedLevel);
 	}
 
-	// The menus issue: a saved high score shows in the list in order.
+	// A saved high score shows in the list in order.
 	[Fact]
 	public void HighScoreListShowsTheSavedScoresBestFirstAndExitQuits()
 	{
@@ -113,7 +113,7 @@ public class ScreensTests : TestScene
 		Assert.True(Engine.QuitRequested);
 	}
 
-	// The menus issue: Collect pays an achievement's 1000 coins once.
+	// Collect pays an achievement's 1000 coins once.
 	[Fact]
 	public void CollectPaysTheAchievementCoinsOnce()
 	{

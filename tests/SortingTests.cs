@@ -1,4 +1,4 @@
-// Job 31: the high score list order and the survival attacks' name order.
+// The high score list order and the survival attacks' name order.
 using System.Collections;
 using System.Linq;
 using UnityEngine;
