@@ -563,8 +563,8 @@ public class Achievements : MonoBehaviour
             }
             else if (ach.mission_ix == globals.s_mission_ix)
             {
-                // Goals for another mission skip every branch and return their done flag, which is
-                // false at this point.
+                // Only goals for the current mission are checked here. Goals for another mission
+                // skip to the end and return their done flag, which is false at this point.
                 if (ach.weapon_type == eStatsWeaponType.SWT_NONE)
                 {
                     if (ach.achievement_type == eAchievementsType.AT_NORMAL)
@@ -581,8 +581,8 @@ public class Achievements : MonoBehaviour
                     }
                     else if (ach.achievement_type == eAchievementsType.AT_PERCENTAGE && ach.enemy_type == eEnemyType.ET_ENEMY)
                     {
-                        // This branch never updates ach.percentage. The goal is either completed
-                        // or left unchanged.
+                        // This branch never sets a partial ach.percentage. The goal is either
+                        // completed (100) or left unchanged.
                         if (globals.GetKillPercentage() >= ach.condition_count)
                         {
                             ach.percentage = 100;

@@ -139,7 +139,7 @@ public class BonusManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Drops _count bonuses around a point 115 units ahead of the camera on the ground plane,
+    /// Drops _count bonuses around a point 115 units ahead of the camera at player height,
     /// bypassing budgets and the spawn-enabled flag.
     /// </summary>
     public virtual void  SpawnRennetixMultiBonus(eBonusType bonus_type, int _count)
@@ -174,7 +174,7 @@ public class BonusManager : MonoBehaviour
             return;
         var bonus_value = coin_value_10; //how many coins will this bonus give
         // Ground coin requests are honoured only while more than 10 ground coins remain; otherwise
-        // they fall into the regular coin branch.
+        // they go to the else branch, which treats them as BONUS_RANDOM.
         if (ground_coins_cnt > coin_value_10 && bonus_type >= eBonusType.BONUS_GROUND_COIN_10 && bonus_type <= eBonusType.BONUS_GROUND_COIN_200)
         {
             ground_bonus = true;

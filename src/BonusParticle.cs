@@ -46,7 +46,7 @@ public class BonusParticler : MonoBehaviour
         m_check_distance_ix = 0;
 
         // Sprite-sheet row per bonus type index. Energy selects the frame, so the offset plus
-        // anim_time picks the cell; index 13 or 14 types map to slots 13 and 14 out of order.
+        // anim_time picks the cell; types 13, 14 and 15 use rows 13, 12 and 14.
         m_texture_offset = new float[22];
         m_texture_offset[0] = 0;
         m_texture_offset[1] = 0;//health
@@ -110,7 +110,7 @@ public class BonusParticler : MonoBehaviour
             {
                 m_bonus_cnt -= 1;
                 // Swap-remove: the last live slot moves into the freed slot, so order is not kept
-                // and m_check_distance_ix is rechecked next frame.
+                // and the bonus moved into this slot waits for the scan's next round.
                 if (m_check_distance_ix != m_bonus_cnt)
                 {
                     m_bonus_data[m_check_distance_ix].position = m_bonus_data[m_bonus_cnt].position;

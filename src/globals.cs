@@ -107,7 +107,7 @@ public class globals : MonoBehaviour
 	public virtual void Awake()
 	{
 		s_instance = this;
-		// The last three scenes are not missions; levelCount - 3 is the highest mission scene
+		// The last two scenes are not missions; levelCount - 3 is the highest mission scene
 		// index, and checkpoint loading clamps to the same bound.
 		s_last_mission_level_ix = Application.levelCount - 3;
 		s_explosion_house = explosion_house;
@@ -878,8 +878,8 @@ public class globals : MonoBehaviour
 	public static string GetScoreID(int _mission_ix, int _game_mode, int _difficulty)
 	{
 		// Keys combine mode, difficulty tier (difficulty % 3) and mission. Example: survival,
-		// difficulty 4, mission 2 gives "mission_score_high_surv_medium2". Difficulty tiers above
-		// 0 share the same key.
+		// difficulty 4, mission 2 gives "mission_score_high_surv_medium2". Difficulties of the
+		// same tier, such as 1 and 4, share the same key.
 		return "mission_score_high" + s_game_mode_sufix[Mathf.Clamp(_game_mode, 0, 1)] + s_difficulty_suffix[_difficulty % 3] + _mission_ix.ToString();
 	}
 

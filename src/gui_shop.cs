@@ -413,8 +413,8 @@ public class gui_shop : MonoBehaviour
 				}
 			}
 		}
-		// State 5 is reached one frame after the closing fade ends. It is moved to 6 right away so
-		// the teardown below runs only once.
+		// State 5 is reached in the same pass as the closing fade ends. It is moved to 6 right away
+		// so the teardown below runs only once.
 		if (m_state == 5)
 		{
 			m_state = 6;

@@ -529,7 +529,7 @@ public class player_controller : MonoBehaviour
 		m_gui_shift_x = (int)((768 - 1024 * PlatformUtils.GetScreenWidth() / PlatformUtils.GetScreenHeight()) * 0.5f);
 
 		// m_gui_shift_x is half the difference between 768 and the width a 1024-tall layout would
-		// need. It is 0 at 3:4 portrait, about 95 on 640x1136 portrait and about -298 on 1024x768
+		// need. It is 0 at 3:4 portrait, 96 on 640x1136 portrait and about -298 on 1024x768
 		// landscape.
 		gui_background_1.Location	= gui_background_1.Location + new Vector2(m_gui_shift_x, 0);
 		gui_background_2.Location	= gui_background_2.Location + new Vector2(m_gui_shift_x * 0.25f, 0);
@@ -1154,8 +1154,8 @@ public class player_controller : MonoBehaviour
 				}
 
 				// Desktop switches between keyboard (4) and mouse (5) by itself. The mouse must
-				// move more than 20 px (400 squared) from the position recorded when keys took
-				// over. An axis past 0.5 hands control back to the keys.
+				// move more than 20 px (a squared distance of 400) from the position recorded when
+				// keys took over. An axis past 0.5 hands control back to the keys.
 				if(s_controlls_type == 4)
 				{
 					if((Input.mousePosition - (Vector3)m_prev_mouse_pos).sqrMagnitude > 20 * 20)
