@@ -13,7 +13,6 @@ public class Achievements : MonoBehaviour
     /// Leaderboard ids indexed as [game mode, difficulty]. ReportScore clamps the mode to 0..1 and
     /// takes the difficulty modulo 3 to pick a cell.
     /// </summary>
-    [NonSerialized]
     public static string[,] s_open_feint_score_id = new string[2,3];
     
     public Texture icon_bomb_tents;
@@ -27,21 +26,15 @@ public class Achievements : MonoBehaviour
     public Texture icon_bomb_chimneys;
     public Texture icon_bomb_watchtowers;
     public Texture icon_survival;
-    [NonSerialized]
     public static AchievementMy[] s_achievements;
-    [NonSerialized]
     public static Achievements s_instance;
-    [NonSerialized]
     private static OpenFeintFacade s_openFeint;
-    [NonSerialized]
     public static int s_level_achs_count;
     /// <summary>
     /// Fixed capacity of 10. PrepareAchievementsForLevel only resets the count, not the slots, so
     /// entries past s_level_achs_count may be from an earlier level and must not be read.
     /// </summary>
-    [NonSerialized]
     public static AchievementMy[] s_level_achs = new AchievementMy[10];
-    [NonSerialized]
     public static bool s_authentication_called;
     
     public Achievements()

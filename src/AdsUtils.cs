@@ -6,9 +6,7 @@ using UnityEngine;
 public class AdsUtils : MonoBehaviour 
 {
 	// Game boolean that hold the ad visibility state
-	[NonSerialized]
 	public static bool s_ad_visible = false;
-	[NonSerialized]
 	
 	// Admob instance reference, to be used here and by other classes
 	public static AdMobFacade s_ad_mob_facade = null;

@@ -12,17 +12,11 @@ public class GUIMy : MonoBehaviour {
 	/// </summary>
 	private int m_button_ix;
 	private bool m_is_horizontal;
-	[NonSerialized]
 	public static Color s_color_gold = new Color(1.0f, 0.732f, 0.264f, 1.0f);
-	[NonSerialized]
 	public static bool s_locked = false;
-	[NonSerialized]
 	private static Texture s_cursor_texture;
-	[NonSerialized]
 	private static bool s_cursor_visible;
-	[NonSerialized]
 	public static float s_wide_scale = 1.0f;
-	[NonSerialized]
 	public static float s_aspect_ratio = 1.777778f;
 
 	public GUIMy() {

@@ -8,7 +8,6 @@ public class PlayerSpecialWeaponLightning : PlayerSpecialWeapon
 {
     public ParticleEmitter special_weapon_lighting; //! Because emitters are prefabs, don't assign directly, assign them using editor
     public AudioSource lighting_sound;
-    [NonSerialized]
     public static int s_lighting_layer_mask = 4608;
     
     public override void  InitWeapon()

@@ -25,10 +25,8 @@ public class QualityInfo
 	/// <summary>
 	/// Shared by every instance: OnGuiQualitySettings resets it and each toggle row moves it down.
 	/// </summary>
-	[NonSerialized]
 	public static int s_gui_row_height = 45;
 
-	[NonSerialized]
 	public static int s_gui_y_pos = 0;
 
 	public virtual void ApplyQuality()

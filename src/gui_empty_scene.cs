@@ -14,7 +14,6 @@ public class gui_empty_scene : MonoBehaviour
 {
     public GUISkin mySkin;
 
-	[NonSerialized]
     public static int s_load_level_ix = 1;
     private int frame_cnt;
     public override void Awake()

@@ -20,7 +20,6 @@ public class gui_game_over : MonoBehaviour
     public Texture buy_1_life_texture;
     public Texture buy_3_life_texture;
     public Texture buy_10_life_texture;
-    [NonSerialized]
     public static gui_game_over s_instance;
     private GUIMy m_gui_my;
     private string m_selected_item_id;

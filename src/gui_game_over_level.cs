@@ -24,11 +24,8 @@ public class gui_game_over_level : MonoBehaviour
     private bool m_retry;
     private GUIMy m_gui_my;
 
-    [NonSerialized]
     public static int m_score_1_col_x;
-    [NonSerialized]
     public static int m_score_1_col_w;
-    [NonSerialized]
     public static int m_score_2_col_x;
 
     public gui_game_over_level()

@@ -16,24 +16,16 @@ public class gui_main_menu : MonoBehaviour
 	/// <summary>
 	/// Set once the menu has run: missions started from it open behind the plane selection.
 	/// </summary>
-	[NonSerialized]
 	public static bool s_initialized = false;
-	[NonSerialized]
 	public static bool s_game_over = false;
-	[NonSerialized]
 	public static bool s_show_high_score_msg = false;
-	[NonSerialized]
 	public static bool s_show_difficulty_selection = false;
-	[NonSerialized]
 	public static bool s_new_difficulty_unlocked = false;
 	/// <summary>
 	/// The highest mission the player may start: 0 is the first mission.
 	/// </summary>
-	[NonSerialized]
 	public static int s_mission_unlocked_ix = 0;
-	[NonSerialized]
 	public static string[] s_difficulty_texts = new string[] { "Easy", "Medium", "Hard" };
-	[NonSerialized]
 	public static string[] s_difficulty_texts_translated = new string[] { "简单", "中等", "困难" };
 	/// <summary>
 	/// High score entries kept per difficulty.

@@ -45,18 +45,14 @@ public class gui_pause_menu : MonoBehaviour
     
     private float m_prev_button_click_time;
     
-    [NonSerialized()]
     public static bool s_buy_full_game;
     
     private ePauseMenuType m_menu_type = ePauseMenuType.PAUSE_MENU_MAIN;
     
-    [NonSerialized()]
     public static TutorialState s_tutorial_state = TutorialState.TS_NONE;
     
-    [NonSerialized()]
     public static Color s_tutorial_color_text_bkg = new Color(0.75f, 0.05f, 0.05f, 1f);
     
-    [NonSerialized()]
     public static float s_tutorial_text_size = 1.25f;
     
     public virtual void Awake()

@@ -10,30 +10,19 @@ public class gui_settings : MonoBehaviour
 {
 	public Texture white_texture;
 
-	[NonSerialized]
 	public static gui_settings s_instance;
-	[NonSerialized]
 	public static int s_buttons_layout = (int)eButtonLayout.BL_MID;
-	[NonSerialized]
 	public static bool s_bomb_btn_visible = true;
-	[NonSerialized]
 	public static bool s_mouse_use_system = false;
-	[NonSerialized]
 	public static float s_mouse_sensitivity = 1f;
-	[NonSerialized]
 	public static float s_relative_sensitivity = 1f;
-	[NonSerialized]
 	public static float s_joypad_sensitivity = 1f;
-	[NonSerialized]
 	public static float s_keyboard_sensitivity = 1f;
 	/// <summary>
 	/// 0 low, 1 high; plane shadows show above 0.
 	/// </summary>
-	[NonSerialized]
 	public static int s_graphic_quality = 1;
-	[NonSerialized]
 	public static float s_music_volume = 1f;
-	[NonSerialized]
 	public static float s_sound_volume = 1f;
 
 	/// <summary>

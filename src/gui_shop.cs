@@ -31,17 +31,11 @@ public class gui_shop : MonoBehaviour
 	public Texture[] shop_icons;
 	public Texture hand_icon_texture;
 	private eShopMenuType m_menu_type = eShopMenuType.SHOP_MENU_ITEMS;
-	[NonSerialized]
 	public static int s_shop_selected_item_ix = -1;
-	[NonSerialized]
 	private static int s_rennetix_y_shift_items = 46;
-	[NonSerialized]
 	private static int s_rennetix_y_shift = s_rennetix_y_shift_items + 20;
-	[NonSerialized]
 	public static UnityScript.Lang.Array s_shop_data;
-	[NonSerialized]
 	public static UnityScript.Lang.Array s_rennetix_data;
-	[NonSerialized]
 	public static gui_shop s_instance;
 	private int m_state;
 	private float m_fade_in_start_time;

@@ -6,7 +6,6 @@ using System;
 public class gui_victory : MonoBehaviour
 {
 	public GUISkin mySkin;
-	[NonSerialized]
 	public static gui_victory s_instance;
 	
 	bool m_load_level;

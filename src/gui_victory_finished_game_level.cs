@@ -12,7 +12,6 @@ public class gui_victory_finished_game_level : MonoBehaviour
 	public Texture	iphone_texture;
 	public Texture	iphone_texture_selected;
 
-	[NonSerialized]
 	public static bool s_from_main_menu = false;
 
 	private int m_texture_ix = 0;

@@ -19,16 +19,11 @@ public class gui_victory_level : MonoBehaviour
 	public Texture[] enemy_textures_sea;
 	public Texture[] enemy_textures_normandy;
 
-	[NonSerialized]
 	public static bool s_show_full_version_info = false;
 	
-	[NonSerialized]
 	public static int s_last_highest_total_score;
-	[NonSerialized]
 	public static int s_last_highest_mission_score;
-	[NonSerialized]
 	public static int s_last_highest_kill_percentage;
-	[NonSerialized]
 	public static string s_stast_type_name = "green";
 
 	//------------------------------------
@@ -41,11 +36,8 @@ public class gui_victory_level : MonoBehaviour
 	private int m_total_score = 0;
 	private bool m_continue_enabled = true;
 
-	[NonSerialized]
 	public static int m_score_1_col_x = 155;
-	[NonSerialized]
 	public static int m_score_1_col_w = 70;
-	[NonSerialized]
 	public static int m_score_2_col_x = 255;
 
 	
