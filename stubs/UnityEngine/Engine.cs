@@ -80,16 +80,16 @@ namespace UnityEngine
 			Time.Advance(FixedStep);
 			Input.BeginFrame();
 			foreach (MonoBehaviour b in Running())
-				if (!b.m_started && Alive(b)) { b.m_started = true; Call(b, "Start", null, false); }
+				if (!b.m_started && Alive(b)) { b.m_started = true; Call(b, "Start", null); }
 			foreach (MonoBehaviour b in Running())
-				if (Alive(b)) Call(b, "Update", null, false);
+				if (Alive(b)) Call(b, "Update", null);
 			RunCoroutines();
 			foreach (GameObject go in Objects)
 				if (go.m_active)
 					foreach (Component c in go.m_components.ToArray())
 						if (c is ParticleEmitter e) e.Simulate(Time.deltaTime);
 			foreach (MonoBehaviour b in Running())
-				if (Alive(b)) Call(b, "LateUpdate", null, false);
+				if (Alive(b)) Call(b, "LateUpdate", null);
 			GuiItems.Clear();
 			EventType click = Input.GuiEvent();
 			if (click != EventType.Ignore) GuiPass(click);
@@ -105,7 +105,7 @@ namespace UnityEngine
 			{
 				if (!Alive(b)) continue;
 				GUI.BeginPass(type);
-				Call(b, "OnGUI", null, false);
+				Call(b, "OnGUI", null);
 			}
 			GUI.BeginPass(EventType.Ignore);
 		}
@@ -139,7 +139,7 @@ namespace UnityEngine
 		static void Awake(MonoBehaviour b)
 		{
 			b.m_awoken = true;
-			Call(b, "Awake", null, false);
+			Call(b, "Awake", null);
 		}
 
 		// The message's method on the script's own type, most-derived declaration first, public or
@@ -159,7 +159,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		static bool Call(MonoBehaviour b, string name, object value, bool has_value)
+		static bool Call(MonoBehaviour b, string name, object value)
 		{
 			MethodInfo m = FindMessage(b.GetType(), name);
 			if (m == null) return false;
@@ -194,18 +194,18 @@ namespace UnityEngine
 		}
 
 		// SendMessage: every script of an active object that has the method gets it.
-		internal static void SendMessage(GameObject go, string name, object value, bool has_value)
+		internal static void SendMessage(GameObject go, string name, object value)
 		{
 			if (!go || !go.m_active) return;
 			foreach (Component c in go.m_components.ToArray())
-				if (c is MonoBehaviour b && b) Call(b, name, value, has_value);
+				if (c is MonoBehaviour b && b) Call(b, name, value);
 		}
 
 		public static void Send(string objectName, string message, object value)
 		{
 			GameObject go = GameObject.Find(objectName);
 			if (!go) { Debug.Log("No active object named " + objectName); return; }
-			SendMessage(go, message, value, value != null);
+			SendMessage(go, message, value);
 		}
 
 		// Coroutines: the first step runs at once; null or a number waits a frame, WaitForSeconds

@@ -128,11 +128,11 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
-		public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
+		public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null); }
+		public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			Engine.SendMessage(this, methodName, value, true);
+			Engine.SendMessage(this, methodName, value);
 		}
 
 		public static GameObject Find(string name)
