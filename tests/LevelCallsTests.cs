@@ -194,10 +194,9 @@ public class LevelCallsTests : TestScene
 	{
 		player_controller player = Mission();
 		Frames(1);
-		particle_damage flak = null;
 		GameObject go = new GameObject("flak");
 		go.AddComponent<ParticleEmitter>().emit = false;
-		flak = go.AddComponent<particle_damage>();
+		particle_damage flak = go.AddComponent<particle_damage>();
 		flak.damage = 40;
 		flak.explosion_hit = globals.s_explosion_factory;
 		for (int i = 0; i < 3; i++) go.particleEmitter.Emit(player_controller.s_player_pos, Vector3.zero, 1, 5, Color.white);
