@@ -28,8 +28,8 @@ public class globals : MonoBehaviour
 	public static bool s_rennetix_version = true;
 	public static int s_game_mode = 0;
 
-	public static int s_last_mission_ix_ver_1_0 = s_demo ? 1 : 7;
-	public static int s_last_missions_ix = s_demo ? (PlatformUtils.IsAndroid() ? 2 : 1) : (s_android_part_2 ? 4 : 9);
+	public static int s_last_mission_ix_ver_1_0 = (s_demo ? (1) : (7));
+	public static int s_last_missions_ix = (s_demo ? ((PlatformUtils.IsAndroid() ? (2) : (1))) : ((s_android_part_2 ? (4) : (9))));
 	public static int s_mainmenu_level_ix = 1;
 	public static int s_gameover_level_ix = 2;
 	public static int s_victory_level_ix = 3;
